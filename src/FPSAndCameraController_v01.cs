@@ -13,7 +13,7 @@ public static class FPSAndCameraController_v01
     }
     public static void activateCamera()
     {
-        GameObject.Find(Parameters.MainCameraName).SetActive(false);
+        GameObject.Find(Parameters.MainCameraName).SetActive(true);
         disableFPS();
     }
     private static void disableFPS()

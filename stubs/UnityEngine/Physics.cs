@@ -145,7 +145,7 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    /// <summary>Walks its object straight to the destination at its speed; the path is pending for one frame.</summary>
+    /// <summary>Walks its object straight to the destination at its speed; a new path is pending for the frame it is set in.</summary>
     public class NavMeshAgent : Behaviour
     {
         Vector3 target;
@@ -170,10 +170,11 @@ namespace UnityEngine.AI
             hasPath = pending = false;
         }
 
+        /// <summary>The path is ready at the end of the frame; meanwhile the agent keeps walking.</summary>
         internal override void EngineUpdate()
         {
-            if (pending) pending = false;
-            else if (hasPath && !isStopped) transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
+            pending = false;
+            if (hasPath && !isStopped) transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
         }
     }
 }

@@ -57,10 +57,68 @@ public abstract class SceneTest : IDisposable
     protected static T Get<T>(object target, string field) =>
         (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 
+    /// <summary>The configuration object of a museum scene, with its usual companions.</summary>
+    protected static ConfigurationAndParameters MakeConfiguration(GameObject userController, bool english = false)
+    {
+        var go = Make("quaraNor_configuration-and-parameters");
+        var config = go.AddComponent<ConfigurationAndParameters>();
+        config.User_Controller = userController;
+        config.Mobile_User_Controller = Make("MobileController", active: false);
+        config.Alt_Camera = Make("AltCamera", active: false);
+        config.LanguageEN = english;
+        config.LanguageGR = !english;
+        go.AddComponent<HandleNavigationAssistanceObjects>();
+        go.AddComponent<OperationsOnUserController>();
+        return config;
+    }
+
+    /// <summary>The player's camera, FirstPersonCharacter, at the origin looking along z.</summary>
+    protected static Camera MakeCamera(GameObject player)
+    {
+        var camera = Make(Parameters.FPSIIName, player, tag: "MainCamera").AddComponent<Camera>();
+        return camera;
+    }
+
+    /// <summary>Something to look at or walk into: a unit box at a position.</summary>
+    protected static GameObject MakeTarget(string name, Vector3 position, string tag = null, GameObject parent = null, bool trigger = false)
+    {
+        var go = Make(name, parent, tag);
+        go.transform.position = position;
+        go.AddComponent<BoxCollider>().isTrigger = trigger;
+        return go;
+    }
+
+    /// <summary>A crosshair: the object and the image child that the scripts show and hide.</summary>
+    protected static GameObject MakeCrosshair(string name)
+    {
+        var crosshair = Make(name);
+        Make("Image", crosshair, active: false);
+        return crosshair;
+    }
+
+    /// <summary>The visitor's gaze and clicks: RayCastFunctions on the player, with its crosshairs.</summary>
+    protected static RayCastFunctions MakeVisitor(GameObject player, ConfigurationAndParameters config)
+    {
+        foreach (string name in new[] { "Crosshair", "CrosshairZoom", "CrosshairFootsteps" }) MakeCrosshair(name);
+        player.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+        var rayCast = player.AddComponent<RayCastFunctions>();
+        rayCast.CrossHairVideo = MakeCrosshair("CrosshairVideo");
+        rayCast.CrossHairRotate = MakeCrosshair("CrosshairRotate");
+        rayCast.ConfigurationParameters = config.gameObject;
+        return rayCast;
+    }
+
+    protected static bool Shown(GameObject crosshair) => crosshair.transform.GetChild(0).gameObject.activeSelf;
+
+    /// <summary>Turns an object to a heading about y, in degrees (0 looks along z, 90 along x).</summary>
+    protected static void Face(Component who, float yaw) => who.transform.rotation = Quaternion.Euler(0, yaw, 0);
+
+    /// <summary>A mouse click: a frame with the button down, then one with it up.</summary>
     protected static void Click(int button = 0)
     {
         Engine.SetMouseButton(button, true);
         Engine.Run();
         Engine.SetMouseButton(button, false);
+        Engine.Run();
     }
 }
