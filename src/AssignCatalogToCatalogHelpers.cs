@@ -24,7 +24,7 @@ public class AssignCatalogToCatalogHelpers : MonoBehaviour
     public void loadCatalog(string lang)
     {
         this.lang = lang;
-        url = "../" + this.lang +"_" + url + this.transform.name;
+        url = "../" + this.lang +"_" + "stamps.html#stamp" + this.transform.name;
       
     }
 

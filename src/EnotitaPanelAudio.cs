@@ -19,7 +19,6 @@ public class EnotitaPanelAudio : MonoBehaviour
     private void OnEnable()
     {
         StartCoroutine(GetAudioClip());
-        GetComponent<AudioSource>().Play();
     }
 
     IEnumerator GetAudioClip()
@@ -39,5 +38,6 @@ public class EnotitaPanelAudio : MonoBehaviour
             }
         }
         GetComponent<AudioSource>().clip = audio;
+        GetComponent<AudioSource>().Play();
     }
 }

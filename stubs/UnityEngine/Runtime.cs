@@ -123,7 +123,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
 
         /// <summary>A setting: the page's URL, which relative web requests resolve against.</summary>
-        public static string absoluteURL { get; set; } = "http://localhost/vr-level/index.html";
+        public static string absoluteURL { get; set; } = "https://vr-museum.example/vr-level/index.html";
 
         public static void OpenURL(string url) => Console.WriteLine("Open URL: " + url);
     }

@@ -37,9 +37,12 @@ public abstract class SceneTest : IDisposable
     /// <summary>Loads a one-scene build made by the given method, as Unity loads a scene.</summary>
     protected static void Load(Action build)
     {
-        Engine.AddScene("Museum", build);
-        Engine.LoadScene(0);
+        string name = "Museum" + ++scenes;
+        Engine.AddScene(name, build);
+        Engine.LoadScene(name);
     }
+
+    static int scenes;
 
     protected static GameObject Make(string name, GameObject parent = null, string tag = null, bool active = true)
     {
