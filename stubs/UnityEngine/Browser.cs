@@ -14,6 +14,9 @@ namespace UnityEngine
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         delegate void OpenTab(IntPtr url);
 
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        delegate void SetOpenTab(IntPtr callback);
+
         static readonly HashSet<Assembly> bound = new HashSet<Assembly>();
         static readonly OpenTab callback = url => Console.WriteLine("Open new tab: " + Marshal.PtrToStringUTF8(url));
         static IntPtr library;
@@ -29,7 +32,7 @@ namespace UnityEngine
         {
             if (library != IntPtr.Zero) return library;
             library = NativeLibrary.Load(Path.Combine(Path.GetDirectoryName(typeof(Browser).Assembly.Location), "libbrowser.so"));
-            var set = Marshal.GetDelegateForFunctionPointer<Action<IntPtr>>(NativeLibrary.GetExport(library, "browser_set_open_tab"));
+            var set = Marshal.GetDelegateForFunctionPointer<SetOpenTab>(NativeLibrary.GetExport(library, "browser_set_open_tab"));
             set(Marshal.GetFunctionPointerForDelegate(callback));
             return library;
         }

@@ -409,7 +409,7 @@ namespace UnityEngine
             MethodInfo m = FindMethod(b.GetType(), message);
             if (m == null) return;
             try { m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { argument }); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException t ? t.InnerException : e); }
         }
 
         static MethodInfo FindMethod(Type type, string name)

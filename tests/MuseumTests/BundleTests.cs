@@ -33,7 +33,7 @@ public class BundleTests : WebTest
         Engine.Run();
         Assert.Matches("Exhibit checked: Maketa02\\s+Download maketa Maketa02\\s+Exhibit checked: Maketa01\\s+Download maketa Maketa01\\s+Exhibit checked: Maketa03", Log);
 
-        RunUntil(() => Get<GameObject>(exhibits[2].GetComponent<DynamicLoadingHighFidelityModels>(), "prefab") != null);
+        RunUntil(() => System.Array.TrueForAll(exhibits, e => Get<GameObject>(e.GetComponent<DynamicLoadingHighFidelityModels>(), "prefab") != null));
         Assert.Equal("maketa03", Get<GameObject>(exhibits[2].GetComponent<DynamicLoadingHighFidelityModels>(), "prefab").name);
 
         visitor.transform.position = new Vector3(8, 0, 0);
@@ -64,7 +64,7 @@ public class BundleTests : WebTest
         visitor.transform.position = Vector3.zero;
         Engine.Run();
         Assert.True(message.activeSelf);
-        RunUntil(() => button.activeSelf);
+        RunUntil(() => button.activeSelf && buildings.transform.childCount > 0);
         Assert.False(message.activeSelf);
         Assert.Equal("objects(Clone)", target.transform.GetChild(0).name);
         Assert.Equal("objects(Clone)", buildings.transform.GetChild(0).name);
