@@ -13,7 +13,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 
-static class Example
+public static class Example
 {
     static GameObject player, template;
     static Camera camera;
@@ -114,20 +114,8 @@ static class Example
 
         var fadeIn = Make("FadeIn");
         fadeIn.AddComponent<Animator>();
-        template = config.CanvasUITemplate = Make("CanvasUI-Template", Make("CanvasUI"), active: false);
-        template.AddComponent<Animation>();
-        var lezanta = Make("Lezanta", template);
-        foreach (string text in new[] { "Title", "Name", "Info", "Title-Date" }) Make(text, lezanta).AddComponent<Text>();
-        Make("Description-Text", Make("TextContainer", Make("Description", lezanta))).AddComponent<Text>();
-        Make("Image", lezanta).AddComponent<RawImage>();
-        var info = Make("Button-Info", lezanta);
-        info.AddComponent<LoadImageInTab>().FadeIn = fadeIn;
-        Make("Text-EN", info);
-        Make("Text-GR", info);
-        Make("Button-Zoom", lezanta);
-        var tags = Make("Tags-placeholder", lezanta);
-        foreach (string part in new[] { "Tags-headline-GR", "Tags-headline-EN" }) Make(part, tags);
-        foreach (string part in new[] { "TagsGR", "TagsEN" }) Make(part, tags).AddComponent<Text>();
+        template = config.CanvasUITemplate = CaptionTemplate("CanvasUI-Template", Make("CanvasUI"));
+        template.transform.Find("Lezanta/Button-Info").GetComponent<LoadImageInTab>().FadeIn = fadeIn;
         var load = template.AddComponent<CanvasUILoadContent>();
         load.ConfigurationAndParameters = configuration;
         load.stampName = "EnotitaA-Stamp001";
@@ -141,6 +129,26 @@ static class Example
         Make("EN", stand, active: false);
         Make("GR", stand);
         stand.AddComponent<InformationStandLanguageLoadContent>().ConfigurationAndParameters = configuration;
+    }
+
+    /// <summary>A caption template, hidden: the Lezanta panel with the parts that the caption loaders fill.</summary>
+    public static GameObject CaptionTemplate(string name, GameObject parent = null)
+    {
+        var template = Make(name, parent, active: false);
+        template.AddComponent<Animation>();
+        var lezanta = Make("Lezanta", template);
+        foreach (string text in new[] { "Title", "Name", "Info", "Title-Date" }) Make(text, lezanta).AddComponent<Text>();
+        Make("Description-Text", Make("TextContainer", Make("Description", lezanta))).AddComponent<Text>();
+        Make("Image", lezanta).AddComponent<RawImage>();
+        var info = Make("Button-Info", lezanta);
+        info.AddComponent<LoadImageInTab>();
+        Make("Text-EN", info);
+        Make("Text-GR", info);
+        Make("Button-Zoom", lezanta);
+        var tags = Make("Tags-placeholder", lezanta);
+        foreach (string part in new[] { "Tags-headline-GR", "Tags-headline-EN" }) Make(part, tags);
+        foreach (string part in new[] { "TagsGR", "TagsEN" }) Make(part, tags).AddComponent<Text>();
+        return template;
     }
 
     static void Stamp(GameObject configuration, string name, Vector3 position, int id, string titleEN, string titleGR, string description, TagsGRDefault[] tags)

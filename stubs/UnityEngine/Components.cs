@@ -203,7 +203,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public PointerEventData(EventSystem eventSystem) { }
-        public int pointerId;
         public Vector2 position;
         public Vector2 pressPosition;
         public Vector2 scrollDelta;

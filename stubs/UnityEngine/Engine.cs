@@ -349,11 +349,12 @@ namespace UnityEngine
                 {
                     object value = f.GetValue(from);
                     if (value is Object o && map.TryGetValue(o, out Object mapped)) value = mapped;
-                    else if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+                    else if (value is IList list && (value is Array || value.GetType().IsGenericType)
+                        && typeof(Object).IsAssignableFrom(value is Array ? value.GetType().GetElementType() : value.GetType().GetGenericArguments()[0]))
                     {
-                        var copy = (Array)a.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                            if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object m)) copy.SetValue(m, i);
+                        IList copy = value is Array a ? (IList)a.Clone() : (IList)Activator.CreateInstance(value.GetType(), list);
+                        for (int i = 0; i < copy.Count; i++)
+                            if (copy[i] is Object e && map.TryGetValue(e, out Object m)) copy[i] = m;
                         value = copy;
                     }
                     f.SetValue(to, value);

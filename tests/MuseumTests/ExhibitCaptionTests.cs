@@ -10,26 +10,6 @@ public class ExhibitCaptionTests : SceneTest
     Camera camera;
     ConfigurationAndParameters config;
 
-    /// <summary>A caption template: the Lezanta panel with the parts that the loaders fill.</summary>
-    static GameObject MakeTemplate(string name)
-    {
-        var template = Make(name, active: false);
-        template.AddComponent<Animation>();
-        var lezanta = Make("Lezanta", template);
-        foreach (string text in new[] { "Title", "Name", "Info", "Title-Date" }) Make(text, lezanta).AddComponent<Text>();
-        Make("Description-Text", Make("TextContainer", Make("Description", lezanta))).AddComponent<Text>();
-        Make("Image", lezanta).AddComponent<RawImage>();
-        var info = Make("Button-Info", lezanta);
-        info.AddComponent<LoadImageInTab>();
-        Make("Text-EN", info);
-        Make("Text-GR", info);
-        Make("Button-Zoom", lezanta);
-        var tags = Make("Tags-placeholder", lezanta);
-        foreach (string part in new[] { "Tags-headline-GR", "Tags-headline-EN" }) Make(part, tags);
-        foreach (string part in new[] { "TagsGR", "TagsEN" }) Make(part, tags).AddComponent<Text>();
-        return template;
-    }
-
     ContentAssignment MakeExhibit(string stamp, Vector3 position, string url)
     {
         var exhibit = MakeTarget("StampContent" + stamp.Substring(14), position, "Stamp", Make(stamp));
@@ -58,13 +38,13 @@ public class ExhibitCaptionTests : SceneTest
             MakeVisitor(player, config);
             fadeIn = Make("FadeIn");
             fadeIn.AddComponent<Animator>();
-            template = config.CanvasUITemplate = MakeTemplate("CanvasUI-Template");
+            template = config.CanvasUITemplate = Example.CaptionTemplate("CanvasUI-Template");
             template.AddComponent<CanvasUILoadContent>().ConfigurationAndParameters = config.gameObject;
             template.GetComponent<CanvasUILoadContent>().stampName = "EnotitaC-Stamp003";
             template.transform.Find("Lezanta/Button-Info").GetComponent<LoadImageInTab>().FadeIn = fadeIn;
             MakeExhibit("EnotitaC-Stamp003", new Vector3(0, 0, 5), "https://catalogue.example/item?id=3");
             MakeExhibit("EnotitaD-Stamp004", new Vector3(5, 0, 0), "");
-            shortInfo = MakeTemplate("CanvasShortInfo");
+            shortInfo = Example.CaptionTemplate("CanvasShortInfo");
             shortInfo.AddComponent<CanvasShortInfoLoadContent>().ConfigurationAndParameters = config.gameObject;
             var preferred = MakeExhibit("EnotitaA-Stamp005", new Vector3(-5, 0, 0), "");
             preferred.GR_Preferred_UI_template = preferred.EN_Preferred_UI_template = shortInfo;
