@@ -66,7 +66,7 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) => entries = null;
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         readonly UnityWebRequest request;
         readonly UnityWebRequestAsyncOperation operation;
@@ -78,18 +78,13 @@ namespace UnityEngine
         }
 
         public bool isDone => operation.isDone;
-        public string error => request.error;
         public void LoadImageIntoTexture(Texture2D texture) => texture.LoadImage(request.downloadHandler.data ?? new byte[0]);
-        public void Dispose() => request.Dispose();
     }
 }
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest : IDisposable
     {
@@ -125,7 +120,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            var operation = new UnityWebRequestAsyncOperation();
             Task.Run(() =>
             {
                 try { Perform(); }
@@ -178,7 +173,7 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    public class DownloadHandler : IDisposable
+    public class DownloadHandler
     {
         public byte[] data { get; private set; }
         public string text => data == null ? "" : Encoding.UTF8.GetString(data);
@@ -192,7 +187,6 @@ namespace UnityEngine.Networking
         }
 
         internal virtual void Process(byte[] bytes, Uri from) { }
-        public void Dispose() { }
     }
 
     public class DownloadHandlerBuffer : DownloadHandler { }
