@@ -149,7 +149,7 @@ public class Europeana_test_v05 : MonoBehaviour
                     // title ends at the first quote mark: title":["A","B" gives A.
                     if (europeanaItemMetadata[j].Contains("title"))
                     {
-                        string title = europeanaItemMetadata[j].Split(new string[] { "title\":[\"" }, System.StringSplitOptions.RemoveEmptyEntries)[1].Split(new string[] { "\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
+                        string title = europeanaItemMetadata[j].Split(new string[] { "title\":[\"" }, System.StringSplitOptions.None)[1].Split(new string[] { "\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
                         europeanaItems[europeanaItems.Count - 1].setTitle(title);
                     }
                     if (europeanaItemMetadata[j].Contains("link") == true)

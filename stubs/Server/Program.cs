@@ -92,7 +92,7 @@ public static class WebStandIn
     }
 
     /// <summary>Every query word must be a whole word of a title or subject; then the filters, then the page.
-    /// An item's index is the record's subject words.</summary>
+    /// An item's index is the record's subject words; its title and rights are always lists.</summary>
     static IResult Search(HttpRequest request, List<Record> records)
     {
         var q = request.Query;
@@ -115,8 +115,8 @@ public static class WebStandIn
             if (r.Languages.Count > 0) item["language"] = Values(r.Languages);
             item["link"] = Origin(request) + "/api/v2/record" + r.Id + ".json?wskey=" + key;
             item["provider"] = r.Provider;
-            item["rights"] = Values(r.Rights);
-            item["title"] = Values(r.Titles);
+            item["rights"] = Strings(r.Rights);
+            item["title"] = Strings(r.Titles);
             item["type"] = r.Type;
             item["edmIsShownBy"] = ImageUrl(request, r);
             items.Add(item);

@@ -28,7 +28,7 @@ public class EuropeanaTests : WebTest
         {
             visitor = MakeTarget("Visitor", new Vector3(-10, 0, 0));
             Make("Main Camera");
-            Make(Parameters.FPSName, active: false);
+            Make(Parameters.FPSName);
             ui = Make("UICanvas");
             ui.AddComponent<ToggleGroup>();
             Make("TogglePaintings", ui).AddComponent<Toggle>().isOn = true;
@@ -109,8 +109,8 @@ public class EuropeanaTests : WebTest
     [InlineData(typeof(Europeana_test_v01), null)]
     [InlineData(typeof(Europeana_test_v02), 27)]
     [InlineData(typeof(GetEuropeanaItems), 12)]
-    [InlineData(typeof(Europeana_test_v03), 27)]
-    [InlineData(typeof(Europeana_test_v04), 27)]
+    [InlineData(typeof(Europeana_test_v03), 12)]
+    [InlineData(typeof(Europeana_test_v04), 12)]
     [InlineData(typeof(Europeana_test_v04_ALT_VR_v01), 12)]
     public void EarlierVersionsPlaceTheImagesOfRecordsInOneLanguage(Type version, int? imageWidth)
     {
@@ -119,15 +119,23 @@ public class EuropeanaTests : WebTest
         Engine.Run();
         Component search = scriptHolder.GetComponent(version);
         if (version == typeof(Europeana_test_v03) || version == typeof(Europeana_test_v04))
-            Engine.SendEvent(() => version.GetMethod("searchItems").Invoke(search, new object[] { "ToggleStatues" }));
+            Engine.SendEvent(() => version.GetMethod("searchItems").Invoke(search, new object[] { "TogglePaintings" }));
         RunUntil(() => Log.Contains("Download handler: "));
         Engine.Run();
 
         Assert.Contains("\"success\":true", Log);
         // They read a record's link only where its one language stands before it: the third here.
         Assert.Equal(imageWidth, ImageWidth(2));
-        bool titled = version.Name.StartsWith("Europeana_test_v04");
-        Assert.Equal(titled, Get<string>(Slot(2).GetComponent<ItemTitle>(), "title") != null);
-        if (titled) Assert.False(this.ui.activeSelf);
+        string title = Get<string>(Slot(2).GetComponent<ItemTitle>(), "title");
+        if (version.Name.StartsWith("Europeana_test_v04"))
+        {
+            Assert.Equal("Portrait of a sailor", title);
+            Assert.Equal(16, ImageWidth(6));
+            Assert.Equal("Still life with lemons", Get<string>(Slot(6).GetComponent<ItemTitle>(), "title"));
+            Assert.False(this.ui.activeSelf);
+        }
+        else Assert.Null(title);
+        // Only v03 throws, after placing, from the UIScript that it makes with new.
+        if (version != typeof(Europeana_test_v03)) Assert.DoesNotContain("Exception", Log);
     }
 }
