@@ -18,6 +18,7 @@ public class MobileMenuTests : WebTest
             MakeCamera(player);
             config = MakeConfiguration(player);
             mobile = config.Mobile_User_Controller;
+            MakeCamera(mobile);
             config.isMobile = true;
             config.UI_InitialMenu = Make("MenuUI");
             mobile.AddComponent<RotateControllerForMobile>();
@@ -73,5 +74,6 @@ public class MobileMenuTests : WebTest
 
         mobile.GetComponent<RotateControllerForMobile>().Turn();
         Assert.Equal(180f, mobile.transform.eulerAngles.y, 3);
+        Assert.DoesNotContain("Exception", Log);
     }
 }
