@@ -1,27 +1,31 @@
 using UnityEngine;
 
 /// <summary>
-/// GameObject.Find only sees active objects, so each object must still be active when it is looked
-/// up here.
+/// GameObject.Find only sees active objects, so each object is kept once it has been found, to be
+/// turned on again after it was turned off here.
 /// </summary>
 public static class FPSAndCameraController_v01
 {
+    static GameObject fps, mainCamera;
+    static GameObject FPS => fps ? fps : fps = GameObject.Find(Parameters.FPSName);
+    static GameObject MainCamera => mainCamera ? mainCamera : mainCamera = GameObject.Find(Parameters.MainCameraName);
+
     public static void activateFPS()
     {
-        GameObject.Find(Parameters.FPSName).SetActive(true);
+        FPS.SetActive(true);
         disableCamera();
     }
     public static void activateCamera()
     {
-        GameObject.Find(Parameters.MainCameraName).SetActive(true);
+        MainCamera.SetActive(true);
         disableFPS();
     }
     private static void disableFPS()
     {
-        GameObject.Find(Parameters.FPSName).SetActive(false);
+        FPS.SetActive(false);
     }
     private static void disableCamera()
     {
-        GameObject.Find(Parameters.MainCameraName).SetActive(false);
+        MainCamera.SetActive(false);
     }
 }

@@ -31,6 +31,7 @@ public class FootstepsNavigation : MonoBehaviour
                 timeLeft -= Time.deltaTime;
                 if (Input.GetMouseButtonDown(0) || timeLeft <= 0)
                 {
+                    timeLeft = timeLimit;
                     Debug.Log("HIT " + hit.transform.tag + " -> " + hit.transform.name);
                     gameObject.GetComponent<NavMeshAgent>().enabled = true;
                     GameObject.Find("NavMesh").GetComponent<MeshCollider>().enabled = false;

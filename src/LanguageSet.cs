@@ -74,14 +74,21 @@ public class LanguageSet : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the flags opposite to each other so exactly one language is true. The instructions
-    /// panel is only opened when not on mobile.
+    /// Sets the flags opposite to each other so exactly one language is true, and swaps the Greek
+    /// entrance, sections and video for the English ones. The instructions panel is only opened
+    /// when not on mobile.
     /// </summary>
     public void EnglishButton()
     {
         EN = true;
         GR = false;
         Debug.Log("PatithikanAGGLIKA");
+        EntranceGR.SetActive(false);
+        EntranceEN.SetActive(true);
+        EnotitesDescriptionGR.SetActive(false);
+        EnotitesDescriptionEN.SetActive(true);
+        VideoGR.SetActive(false);
+        VideoEN.SetActive(true);
         gameObject.GetComponent<ConfigurationAndParameters>().LanguageEN = true;
         gameObject.GetComponent<ConfigurationAndParameters>().LanguageGR = false;
         ScenesPersistentData.languageEN = true;

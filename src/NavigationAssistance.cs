@@ -47,12 +47,13 @@ public class NavigationAssistance : MonoBehaviour
             if (hit.transform != null && hit.transform.tag == "NavigationAssistancePoints")
             {
                 // The dwell timer counts down only while a point is under the crosshair. Looking
-                // at anything else resets it to 2 seconds. After it runs out, the destination is
-                // set again on every frame the gaze stays on the point.
+                // at anything else resets it to 2 seconds. After it runs out, it starts again, so
+                // the destination is set again every 2 seconds the gaze stays on the point.
                 this.timeLeft -= Time.deltaTime;
 
                 if (Input.GetMouseButtonDown(0) || this.timeLeft <= 0f)
                 {
+                    this.timeLeft = timeLimit;
                     // Enable agent
                     gameObject.GetComponent<NavMeshAgent>().enabled = true;
 
@@ -126,14 +127,16 @@ public class NavigationAssistance : MonoBehaviour
 
             // If about a second has passed and the player moved less than 1 unit, it is placed at
             // the destination raised by 1.5. For example, a destination at y 0 puts it at y 1.5.
+            // If it moved further, a new start position is sampled for the next second.
             if (gotStuckTimer <= 0 && Vector3.Distance(gotStuckPosition, gameObject.transform.position) < 1)
             {
                 Vector3 moveTo = gameObject.GetComponent<NavMeshAgent>().destination;
                 moveTo.y += 1.5f;
                 gameObject.transform.position = moveTo;
 
-                // Disable agent
+                // Disable agent, and hand the player back to the character controller
                 gameObject.GetComponent<NavMeshAgent>().enabled = false;
+                gameObject.GetComponent<CharacterController>().enabled = true;
 
                 // Enable collider of custom NavMesh
                 for (int i = 0; i < GameObject.FindGameObjectsWithTag("WalkableAreaForNavMesh").Length; i++)
@@ -141,6 +144,8 @@ public class NavigationAssistance : MonoBehaviour
 
                 gotStuckTimer = 1f;
             }
+            else if (gotStuckTimer <= 0)
+                gotStuckTimer = 1f;
 
         }
 

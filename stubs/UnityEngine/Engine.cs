@@ -29,6 +29,7 @@ namespace UnityEngine
         /// <summary>Empties the world: objects, scenes, time, input and cursor (the web settings stay).</summary>
         public static void Reset()
         {
+            foreach (GameObject o in objects) o.destroyed = true;
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();

@@ -127,7 +127,6 @@ public class FirstPersonTests : SceneTest
         FPSAndCameraController_v01.activateCamera();
         Assert.True(mainCamera.activeSelf);
         Assert.False(fps.activeSelf);
-        fps.SetActive(true);
         FPSAndCameraController_v01.activateFPS();
         Assert.True(fps.activeSelf);
         Assert.False(mainCamera.activeSelf);

@@ -62,6 +62,8 @@ public class LanguageMenuTests : SceneTest
 
         Assert.True(config.LanguageEN && !config.LanguageGR);
         Assert.True(ScenesPersistentData.languageEN && !ScenesPersistentData.languageGR);
+        Assert.True(GameObject.Find("EntranceEN") && GameObject.Find("EnotitesDescriptionEN") && GameObject.Find("VideoEN"));
+        Assert.False(GameObject.Find("EntranceGR") || GameObject.Find("EnotitesDescriptionGR") || GameObject.Find("VideoGR"));
         Assert.True(instructions.transform.Find("InstructionsStandardEN").gameObject.activeSelf);
         Assert.True(instructions.transform.Find("InstructionsNavigationAssistanceΕΝ").gameObject.activeSelf);
         Assert.False(instructions.transform.Find("InstructionsStandardGR").gameObject.activeSelf);
@@ -108,5 +110,7 @@ public class LanguageMenuTests : SceneTest
         Assert.False(config.NavigationAssistance);
         Assert.False(navigationPoint.activeSelf);
         Assert.True(ScenesPersistentData.isMobile);
+        config.GetComponent<HandleNavigationAssistanceObjects>().showNavigationAssistancePoints(true);
+        Assert.True(navigationPoint.activeSelf);
     }
 }

@@ -28,7 +28,7 @@ public class MobileMenuTests : WebTest
             mobileMenu = menu.AddComponent<LanguageSetMobileVersion>();
             foreach (string name in new[] { "EntranceGR", "EntranceEN", "VideoGR", "VideoEN" })
                 Set(mobileMenu, name, Make(name, active: false));
-            foreach (string name in new[] { "EnotitesDescriptionGR", "VideoGR", "EntranceGR" })
+            foreach (string name in new[] { "EnotitesDescriptionGR", "EnotitesDescriptionEN", "VideoGR", "VideoEN", "EntranceGR", "EntranceEN" })
                 Set(languageSet, name, Make(name + "Desktop", active: false));
             var catalogs = menu.AddComponent<OpenCatalogOnLookingCatalogHelper>();
             catalogs.enableCatalogHelpers = true;

@@ -45,16 +45,29 @@ public class NavigationTests : SceneTest
     }
 
     [Fact]
-    public void AStuckPlayerIsPlacedAtThePointRaisedBy1_5()
+    public void AStuckPlayerIsPlacedAtThePointRaisedBy1_5AndCanWalkAgain()
     {
         BuildRoom(typeof(NavigationAssistance), "NavigationAssistancePoints", "Floor", "WalkableAreaForNavMesh");
         agent.speed = 0;
-        Engine.Run();
-        Click();
-        Engine.Run(60);
+        // The gaze stays on the point the whole time.
+        Engine.Run(160);
         Assert.Equal(new Vector3(0, 1.5f, 10), player.transform.position);
         Assert.False(agent.enabled);
         Assert.True(walkable.GetComponent<MeshCollider>().enabled);
+        Assert.True(player.GetComponent<CharacterController>().enabled);
+    }
+
+    [Fact]
+    public void APlayerStuckAfterTheFirstSecondOfTheWalkIsPlacedAtThePointToo()
+    {
+        BuildRoom(typeof(NavigationAssistance), "NavigationAssistancePoints", "Floor", "WalkableAreaForNavMesh");
+        Engine.Run();
+        Click();
+        Face(player.transform, 90);
+        Engine.Run(75);
+        agent.speed = 0;
+        Engine.Run(100);
+        Assert.Equal(new Vector3(0, 1.5f, 10), player.transform.position);
     }
 
     [Theory]
@@ -69,6 +82,19 @@ public class NavigationTests : SceneTest
         Assert.False(walkable.GetComponent<MeshCollider>().enabled);
 
         Engine.Run(150);
+        Assert.False(agent.enabled);
+        Assert.True(walkable.GetComponent<MeshCollider>().enabled);
+        Assert.InRange(Vector3.Distance(player.transform.position, point.transform.position), 0f, 0.1f);
+    }
+
+    [Fact]
+    public void GazeKeptOnTheFootstepsAfterArrivalEndsTheWalk()
+    {
+        BuildRoom(typeof(FootstepsNavigation), "Footsteps", "NavMesh");
+        // The camera stays behind the player, so the footsteps stay in sight on arrival.
+        player.GetComponent<CharacterController>().enabled = false;
+        player.transform.Find(Parameters.FPSIIName).localPosition = new Vector3(0, 0, -2);
+        Engine.Run(280);
         Assert.False(agent.enabled);
         Assert.True(walkable.GetComponent<MeshCollider>().enabled);
         Assert.InRange(Vector3.Distance(player.transform.position, point.transform.position), 0f, 0.1f);
