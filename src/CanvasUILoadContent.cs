@@ -118,7 +118,8 @@ public class CanvasUILoadContent : MonoBehaviour
         {
             if (GameObject.Find(exhibitName).GetComponent<ContentAssignment>().tags[i] != TagsGRDefault.NONE)
             {
-                if (i > 0)
+                // A separator only after a tag already shown
+                if (System.Array.FindIndex(GameObject.Find(exhibitName).GetComponent<ContentAssignment>().tags, tag => tag != TagsGRDefault.NONE) < i)
                 {
                     if (ConfigurationAndParameters.GetComponent<ConfigurationAndParameters>().LanguageGR)
                     {

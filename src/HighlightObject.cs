@@ -88,9 +88,9 @@ public class HighlightObject : MonoBehaviour
             foreach (Material material in materials)
             {
                 Debug.Log("Shadow object - emmision on");
-                // The main colour is replaced with gray. ToggleShadow(false) only disables
-                // emission, so this colour stays.
-                material.color = Color.gray;             
+                // The main colour is replaced with the shadow colour. ToggleShadow(false) only
+                // disables emission, so this colour stays.
+                material.color = shadowColor;             
             }
         }
         else

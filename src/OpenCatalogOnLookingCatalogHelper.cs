@@ -91,6 +91,7 @@ public class OpenCatalogOnLookingCatalogHelper : MonoBehaviour
             else
             {
                 this.CrosshairCatalog.transform.GetChild(0).gameObject.SetActive(false);
+                this.timeLeft = 2f;
             }
 
 

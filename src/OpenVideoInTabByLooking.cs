@@ -64,6 +64,8 @@ public class OpenVideoInTabByLooking : MonoBehaviour
                     }
                 }
             }
+            else
+                this.timeLeft = timeLimit;
 
             if (hit.collider.gameObject.tag != "Video" && videoIsOpen)
             {

@@ -117,7 +117,8 @@ public class RayCastFunctions : MonoBehaviour
 
                     if (rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template != null || rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().EN_Preferred_UI_template != null)
                     {
-                        CanvasUITemplate = rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template;
+                        // The Greek preferred template, or the English one where only that is set.
+                        CanvasUITemplate = rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template != null ? rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template : rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().EN_Preferred_UI_template;
                         try
                         {
                             CanvasUITemplate.GetComponent<CanvasShortInfoLoadContent>().exhibitName = rayCastHit.collider.gameObject.name;
@@ -146,7 +147,7 @@ public class RayCastFunctions : MonoBehaviour
                     }
                     
                 }
-                if (Input.GetMouseButton(1) && !ConfigurationParameters.GetComponent<ConfigurationAndParameters>().disableRightClickRotateExhibit && rayCastHit.collider.gameObject.GetComponent<UserRotateExhibit>().isActiveAndEnabled)
+                if (Input.GetMouseButton(1) && !ConfigurationParameters.GetComponent<ConfigurationAndParameters>().disableRightClickRotateExhibit && rayCastHit.collider.gameObject.GetComponent<UserRotateExhibit>() && rayCastHit.collider.gameObject.GetComponent<UserRotateExhibit>().isActiveAndEnabled)
                 {
                     ActionsLogs.keepLog("Description: Rotated exhibit: " + rayCastHit.collider.gameObject.name + " - " + rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().id.ToString() + " | User position: " + this.gameObject.transform.position.ToString() + ", rotation: " + this.gameObject.transform.rotation.ToString());
                     Crosshair.transform.GetChild(0).gameObject.SetActive(false);
@@ -232,7 +233,12 @@ public class RayCastFunctions : MonoBehaviour
             //Auto-play mobile
             if (ConfigurationParameters.GetComponent<ConfigurationAndParameters>().isMobile)
             {
-                timeLeftToBegin -= Time.deltaTime;
+                // The gaze time starts anew on anything that neither plays nor opens, unless a video
+                // left playing still waits to be paused.
+                if (tempVideoPlayer == null && rayCastHit.collider.gameObject.tag != "Video" && rayCastHit.collider.gameObject.tag != "PhotoExhibit" && rayCastHit.collider.gameObject.tag != "Exhibit")
+                    timeLeftToBegin = timeLimit;
+                else
+                    timeLeftToBegin -= Time.deltaTime;
                 if (timeLeftToBegin <= 0)
                 {
                     if (rayCastHit.collider.gameObject.tag == "PhotoExhibit")
@@ -282,7 +288,8 @@ public class RayCastFunctions : MonoBehaviour
 
                         if (rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template != null || rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().EN_Preferred_UI_template != null)
                         {
-                            CanvasUITemplate = rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template;
+                            // The Greek preferred template, or the English one where only that is set.
+                            CanvasUITemplate = rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template != null ? rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().GR_Preferred_UI_template : rayCastHit.collider.gameObject.GetComponent<ContentAssignment>().EN_Preferred_UI_template;
 
 
                             try
@@ -313,10 +320,10 @@ public class RayCastFunctions : MonoBehaviour
             {
                 Debug.Log("Exit 2nd level");
                 transform.Find("CanvasUI").GetComponentInChildren<AutoAssignAudioToStamp>().stopAudioDescription();
-                ConfigurationParameters.GetComponent<OperationsOnUserController>().setControllerOff();
+                ConfigurationParameters.GetComponent<OperationsOnUserController>().setControllerOn();
 
 
-                (rayCastHit.collider.gameObject.transform.Find("Interactions").transform.Find("CanvasUI")).GetComponent<Animation>().Play("LezantaClosing-01");
+                rayCastHit.collider.gameObject.transform.Find("Interactions")?.Find("CanvasUI")?.GetComponent<Animation>().Play("LezantaClosing-01");
                 isOpen = false;
                 openTab = false;
                 if (stampName != null)

@@ -6,6 +6,8 @@ public class StampClick : MonoBehaviour
     private float timeLeft = 3.1415927f;
     float isOpen;
     bool openTab;
+    // A click is handled once, however many colliders stay in the trigger in its frame.
+    int clickFrame = -1;
     // Start is called before the first frame update
     void Start()
     {
@@ -26,8 +28,9 @@ public class StampClick : MonoBehaviour
 
     void OnTriggerStay(Collider other)
     {
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButtonDown(0) && clickFrame != Time.frameCount)
         {
+            clickFrame = Time.frameCount;
 
             if (isOpen == 0.0f)
             {
@@ -53,6 +56,7 @@ public class StampClick : MonoBehaviour
     void OnTriggerExit(Collider other)
     {
         this.gameObject.transform.Find("Interactions").transform.Find("CanvasUI").GetComponent<Animation>().Play("LezantaClosing-01");
-
+        isOpen = 0;
+        openTab = false;
     }
 }

@@ -57,7 +57,14 @@ public class BrowserTests : SceneTest
             var video = MakeTarget("Video", new Vector3(0, 0, 5), "Video");
             Make("video", video).AddComponent<VideoPlayer>().url = "https://videos.example/harbour.mp4";
         });
-        Engine.Run(101);
+        // Glances do not add up.
+        Engine.Run(75);
+        Face(camera, 180);
+        Engine.Run();
+        Face(camera, 0);
+        Engine.Run(50);
+        Assert.Equal(0, Count("Open new tab: https://videos.example/harbour.mp4"));
+        Engine.Run(51);
         Assert.Equal(1, Count("Open new tab: https://videos.example/harbour.mp4"));
         Engine.Run(195);
         Assert.Equal(1, Count("Open new tab: https://videos.example/harbour.mp4"));

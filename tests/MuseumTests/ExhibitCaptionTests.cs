@@ -47,7 +47,7 @@ public class ExhibitCaptionTests : SceneTest
             shortInfo = Example.CaptionTemplate("CanvasShortInfo");
             shortInfo.AddComponent<CanvasShortInfoLoadContent>().ConfigurationAndParameters = config.gameObject;
             var preferred = MakeExhibit("EnotitaA-Stamp005", new Vector3(-5, 0, 0), "");
-            preferred.GR_Preferred_UI_template = preferred.EN_Preferred_UI_template = shortInfo;
+            preferred.EN_Preferred_UI_template = shortInfo;
         });
         Engine.Run();
     }

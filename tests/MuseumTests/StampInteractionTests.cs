@@ -20,7 +20,9 @@ public class StampInteractionTests : SceneTest
         GameObject visitor = null, stamp = null;
         Load(() =>
         {
+            // Its body and its character controller stay in the trigger together.
             visitor = MakeTarget("Visitor", new Vector3(0, 0, -10));
+            visitor.AddComponent<CharacterController>();
             stamp = MakeStamp("Stamp001", Vector3.zero, trigger: true);
             stamp.AddComponent<StampClick>();
         });

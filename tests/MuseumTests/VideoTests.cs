@@ -9,6 +9,7 @@ public class VideoTests : SceneTest
     Camera camera;
     ConfigurationAndParameters config;
     RayCastFunctions visitor;
+    GameObject shortInfo;
 
     GameObject MakeShowpiece(string name, Vector3 position, string tag)
     {
@@ -36,6 +37,15 @@ public class VideoTests : SceneTest
             MakeShowpiece("Harbour", new Vector3(0, 0, 5), "Video").AddComponent<VideoPlayer>();
             MakeShowpiece("Lighthouse", new Vector3(5, 0, 0), "PhotoExhibit");
             MakeTarget("Wall", new Vector3(0, 0, -5));
+            if (!mobile) return;
+            config.CanvasUITemplate = Example.CaptionTemplate("CanvasUI-Template");
+            config.CanvasUITemplate.AddComponent<CanvasUILoadContent>();
+            shortInfo = Example.CaptionTemplate("CanvasShortInfo");
+            shortInfo.AddComponent<CanvasShortInfoLoadContent>().ConfigurationAndParameters = config.gameObject;
+            MakeShowpiece("Statue", new Vector3(-5, 0, 0), "Exhibit").GetComponent<ContentAssignment>().EN_Preferred_UI_template = shortInfo;
+            var caption = Make("CanvasUI", player);
+            caption.AddComponent<AudioSource>();
+            caption.AddComponent<AutoAssignAudioToStamp>().enabled = false;
         });
     }
 
@@ -81,5 +91,30 @@ public class VideoTests : SceneTest
         Assert.True(player.isPlaying);
         Engine.Run(2);
         Assert.False(player.isPlaying);
+
+        // Two seconds on the wall do not count for a glance at the video.
+        Engine.Run(110);
+        Face(camera, 0);
+        Engine.Run(5);
+        Assert.False(player.isPlaying);
+    }
+
+    [Fact]
+    public void OnMobileGazeOpensTheOnlyPreferredTemplateOfAnExhibitAndTheXButtonClosesIt()
+    {
+        BuildRoom(mobile: true);
+        Face(camera, 270);
+        Engine.Run(101);
+        Assert.True(shortInfo.activeSelf);
+        Assert.Equal("LezantaOpening-01", shortInfo.GetComponent<Animation>().lastPlayed);
+        Assert.Equal("Statue in English", shortInfo.transform.Find("Lezanta/Title").GetComponent<Text>().text);
+
+        Face(camera, 180);
+        visitor.Xbuttonclick = true;
+        Engine.Run(3);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Log, "Exit 2nd level"));
+        Assert.True(visitor.gameObject.activeSelf);
+        Assert.False(config.Alt_Camera.activeSelf);
+        Assert.DoesNotContain("Exception", Log);
     }
 }
