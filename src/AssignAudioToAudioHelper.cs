@@ -27,7 +27,7 @@ public class AssignAudioToAudioHelper : MonoBehaviour
         {
             yield return www.SendWebRequest();
 
-            if (www.result == UnityWebRequest.Result.ConnectionError)
+            if (www.result != UnityWebRequest.Result.Success)
             {
                 UnityEngine.Debug.Log(www.error);
             }

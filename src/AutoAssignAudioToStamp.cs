@@ -39,7 +39,7 @@ public class AutoAssignAudioToStamp : MonoBehaviour
         {
             yield return www.SendWebRequest();
 
-            if (www.result == UnityWebRequest.Result.ConnectionError)
+            if (www.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log(www.error);
             }
@@ -58,6 +58,11 @@ public class AutoAssignAudioToStamp : MonoBehaviour
 
     public void playPausePressed()
     {
+        // A clip played to its end is no longer playing, and the press plays it again.
+        if (isPlaying == true && isPaused == false && !this.GetComponent<AudioSource>().isPlaying)
+        {
+            isPlaying = false;
+        }
         if (isPlaying == false)
         {
             Debug.Log("Play audio");

@@ -128,6 +128,6 @@ public class DownloadMaketesBundles : MonoBehaviour
             GameObject.Find(maketa.name).GetComponent<DynamicLoadingHighFidelityModels>().bundle = DownloadHandlerAssetBundle.GetContent(www);
             GameObject.Find(maketa.name).GetComponent<DynamicLoadingHighFidelityModels>().loadAndInit();
         }
-
+        www.Dispose();
     }
 }

@@ -71,6 +71,10 @@ public class DynamicLoadingHighFidelityModels : MonoBehaviour
 
     private void OnDestroy()
     {
-        bundle.Unload(true);
+        // The bundle is null when its download failed or has not finished.
+        if (bundle != null)
+        {
+            bundle.Unload(true);
+        }
     }
 }

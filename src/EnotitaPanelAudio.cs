@@ -27,7 +27,7 @@ public class EnotitaPanelAudio : MonoBehaviour
         {
             yield return www.SendWebRequest();
 
-            if (www.result == UnityWebRequest.Result.ConnectionError)
+            if (www.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log(www.error);
 

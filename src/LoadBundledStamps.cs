@@ -20,6 +20,18 @@ public class LoadBundledStamps : MonoBehaviour
     }
 
     /// <summary>
+    /// The bundle stays loaded until it is unloaded, and can't be loaded again before, so it is
+    /// unloaded with this object, for the Start of a scene loaded later.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (localAssetBundle != null)
+        {
+            localAssetBundle.Unload(true);
+        }
+    }
+
+    /// <summary>
     /// Loads the image from bundle and store it into material's texture.
     /// </summary>
     /// <param name="stampCanvas">The gameobject of the high resolution image</param>

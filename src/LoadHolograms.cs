@@ -17,7 +17,8 @@ public class LoadHolograms : MonoBehaviour
 
     /// <summary>
     /// Any collider triggers this. The first entry starts the single download and shows the loading
-    /// message, and later entries re-show the existing instance.
+    /// message, and later entries re-show the existing instance once there is one. After a failed
+    /// download, the next entry downloads again.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -29,7 +30,7 @@ public class LoadHolograms : MonoBehaviour
             loadingMessageToHide.SetActive(true);
             StartCoroutine(GetAssetBundle());
         }
-        else
+        else if (newObj != null)
         {
             newObj.SetActive(true);
         }
@@ -48,6 +49,7 @@ public class LoadHolograms : MonoBehaviour
         if (www.result != UnityWebRequest.Result.Success)
         {
             Debug.Log(www.error);
+            loadOnce = true;
         }
         else
         {
@@ -60,6 +62,7 @@ public class LoadHolograms : MonoBehaviour
             loadingMessageToHide.SetActive(false);
             buttonToShow.SetActive(true);
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -68,7 +71,8 @@ public class LoadHolograms : MonoBehaviour
     /// <param name="other"></param>
     private void OnTriggerExit(Collider other)
     {
-        newObj.SetActive(false);
+        if (newObj != null)
+            newObj.SetActive(false);
     }
 
     /// <summary>

@@ -46,6 +46,7 @@ public class LoadScene0Buildings : MonoBehaviour
             // Only cleared after success; a failed request is just logged.
             loadOnce = false;
         }
+        www.Dispose();
     }
 
     

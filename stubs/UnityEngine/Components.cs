@@ -21,24 +21,44 @@ namespace UnityEngine
 
     public enum AudioType { UNKNOWN, MPEG, WAV, OGGVORBIS }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        /// <summary>The clip's length in seconds.</summary>
+        public float length { get; internal set; }
 
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, length = (float)lengthSamples / frequency };
+    }
+
+    /// <summary>Plays a clip in game time: isPlaying turns false once the clip has played to its end.</summary>
     public class AudioSource : Behaviour
     {
         bool playing, paused;
+        float end, left;
         public AudioClip clip;
-        public bool isPlaying => playing && !paused;
+        public bool isPlaying => playing && !paused && Time.time < end;
 
-        /// <summary>Plays the clip; with no clip, nothing plays.</summary>
+        /// <summary>Plays the clip from its start; with no clip, nothing plays.</summary>
         public void Play()
         {
             if (clip == null) return;
             playing = true;
             paused = false;
+            end = Time.time + clip.length;
         }
         public void Play(ulong delay) => Play();
-        public void Pause() => paused = playing;
-        public void UnPause() => paused = false;
+        public void Pause()
+        {
+            if (!playing || paused) return;
+            paused = true;
+            left = end - Time.time;
+        }
+        public void UnPause()
+        {
+            if (!paused) return;
+            paused = false;
+            end = Time.time + left;
+        }
         public void Stop() => playing = paused = false;
     }
 

@@ -45,6 +45,7 @@ namespace UnityEngine
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
             Physics.Reset();
+            AssetBundle.loadedFiles.Clear();
         }
 
         /// <summary>Adds a scene to the build list: its name and the method that makes its objects.</summary>

@@ -30,7 +30,10 @@ namespace UnityEngine
     /// <summary>The stand-in's bundle format: a zip archive whose entries are the assets.</summary>
     public class AssetBundle : Object
     {
+        /// <summary>The files of the bundles loaded from a file and not unloaded yet.</summary>
+        internal static readonly HashSet<string> loadedFiles = new HashSet<string>();
         Dictionary<string, byte[]> entries;
+        string file;
 
         internal static AssetBundle FromBytes(byte[] data, string name)
         {
@@ -46,11 +49,24 @@ namespace UnityEngine
             return bundle;
         }
 
+        /// <summary>Null when the file is missing, or while a bundle of the same file is still loaded.</summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            if (File.Exists(path)) return FromBytes(File.ReadAllBytes(path), Path.GetFileName(path));
-            Debug.LogError("Unable to open archive file: " + path);
-            return null;
+            string file = Path.GetFullPath(path);
+            if (loadedFiles.Contains(file))
+            {
+                Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+                return null;
+            }
+            if (!File.Exists(path))
+            {
+                Debug.LogError("Unable to open archive file: " + path);
+                return null;
+            }
+            loadedFiles.Add(file);
+            AssetBundle bundle = FromBytes(File.ReadAllBytes(path), Path.GetFileName(path));
+            bundle.file = file;
+            return bundle;
         }
 
         /// <summary>An image entry as a Texture2D; a GameObject entry as a prefab (an empty object); null when missing.</summary>
@@ -63,7 +79,11 @@ namespace UnityEngine
             return texture.LoadImage(data) ? texture as T : null;
         }
 
-        public void Unload(bool unloadAllLoadedObjects) => entries = null;
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            entries = null;
+            if (file != null) loadedFiles.Remove(file);
+        }
     }
 
     public class WWW
@@ -170,7 +190,8 @@ namespace UnityEngine.Networking
         }
 
         public Dictionary<string, string> GetResponseHeaders() => headers;
-        public void Dispose() { }
+        /// <summary>Releases the request with its download handler, which can't be read afterwards.</summary>
+        public void Dispose() => downloadHandler = null;
     }
 
     public class DownloadHandler
@@ -196,8 +217,12 @@ namespace UnityEngine.Networking
         public AudioClip audioClip { get; private set; }
         public DownloadHandlerAudioClip(string url, AudioType audioType) { }
 
-        internal override void Process(byte[] bytes, Uri from) =>
-            audioClip = new AudioClip { name = Path.GetFileNameWithoutExtension(from.AbsolutePath) };
+        /// <summary>The clip takes its name from the file and its length from the decoded MPEG audio.</summary>
+        internal override void Process(byte[] bytes, Uri from)
+        {
+            using var mpeg = new NLayer.MpegFile(new MemoryStream(bytes));
+            audioClip = new AudioClip { name = Path.GetFileNameWithoutExtension(from.AbsolutePath), length = (float)mpeg.Duration.TotalSeconds };
+        }
 
         public static AudioClip GetContent(UnityWebRequest www) => ((DownloadHandlerAudioClip)www.downloadHandler).audioClip;
     }

@@ -36,6 +36,13 @@ public class AudioTests : WebTest
         Assert.True(source.isPlaying);
         audio.stopAudioDescription();
         Assert.False(source.isPlaying);
+
+        // Played to its end, it plays again.
+        audio.playPausePressed();
+        Engine.Run(10);
+        Assert.False(source.isPlaying);
+        audio.playPausePressed();
+        Assert.True(source.isPlaying);
     }
 
     [Fact]

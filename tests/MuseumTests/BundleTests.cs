@@ -80,6 +80,31 @@ public class BundleTests : WebTest
     }
 
     [Fact]
+    public void HologramsThatFailedToDownloadDownloadOnTheNextEntry()
+    {
+        GameObject visitor = null, button = null;
+        Load(() =>
+        {
+            visitor = MakeTarget("Visitor", new Vector3(0, 0, -10));
+            var holograms = MakeTarget("HologramsArea", Vector3.zero, trigger: true).AddComponent<LoadHolograms>();
+            Set(holograms, "desiredTransform", Make("HologramsTarget").transform);
+            Set(holograms, "loadingMessageToHide", Make("Loading", active: false));
+            Set(holograms, "buttonToShow", button = Make("Button", active: false));
+        });
+        string assetHost = Engine.HostMap["exhibition-assets.example"];
+        Engine.HostMap.Remove("exhibition-assets.example");
+        visitor.transform.position = Vector3.zero;
+        RunUntil(() => Log.Contains("Cannot resolve destination host"));
+        visitor.transform.position = new Vector3(0, 0, -10);
+        Engine.Run();
+
+        Engine.HostMap["exhibition-assets.example"] = assetHost;
+        visitor.transform.position = Vector3.zero;
+        RunUntil(() => button.activeSelf);
+        Assert.DoesNotContain("Exception", Log);
+    }
+
+    [Fact]
     public void AStampsHighResolutionImageComesFromTheLocalBundleOncePerName()
     {
         LoadBundledStamps stamps = null;
@@ -93,6 +118,13 @@ public class BundleTests : WebTest
         Assert.Equal("EnotitaA-Stamp001-HR", canvas.material.mainTexture.name);
         Assert.Equal(64, canvas.material.mainTexture.width);
         Assert.Null(other.material.mainTexture);
+
+        // A scene loaded anew loads the bundle again.
+        Load(() => stamps = Make("Stamps").AddComponent<LoadBundledStamps>());
+        Engine.Run();
+        canvas = Make("HighResolutionCanvas").AddComponent<MeshRenderer>();
+        stamps.loadStampOnCanvas(canvas.gameObject, "EnotitaB-Stamp002");
+        Assert.Equal("EnotitaB-Stamp002-HR", canvas.material.mainTexture.name);
 
         Application.streamingAssetsPath = "missing";
         Load(() => stamps = Make("Stamps").AddComponent<LoadBundledStamps>());

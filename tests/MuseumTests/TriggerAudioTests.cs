@@ -18,7 +18,7 @@ public class TriggerAudioTests : SceneTest
             english = Make("EN", stand, active: false).AddComponent<AudioSource>();
             room = MakeTarget("Room", new Vector3(0, 0, 20), trigger: true).AddComponent<AudioSource>();
             room.gameObject.AddComponent<PlayAudioOnTriggetEnter>();
-            greek.clip = english.clip = room.clip = new AudioClip { name = "description" };
+            greek.clip = english.clip = room.clip = AudioClip.Create("description", 44100 * 60, 1, 44100, false);
         });
 
         visitor.transform.position = Vector3.zero;
