@@ -88,7 +88,7 @@ public class Europeana_test_v01 : MonoBehaviour {
                 responseStatus = true;
 
                 Dictionary<string ,string> responseHeader = europeanaRequest.GetResponseHeaders();
-                foreach(KeyValuePair<string,string> header in responseHeader)
+                foreach(KeyValuePair<string,string> header in responseHeader ?? new Dictionary<string, string>())
                 {
                     Debug.Log("Key: " + header.Key +", value: "+ header.Value);
                 }
@@ -103,6 +103,7 @@ public class Europeana_test_v01 : MonoBehaviour {
                 {
                     Debug.Log("Server response: " + europeanaRequest.responseCode.ToString());
                 }
+                europeanaRequest.Dispose();
             }
         }
     }
@@ -158,7 +159,7 @@ public class Europeana_test_v01 : MonoBehaviour {
                     // Keeps only the first title: title":["A","B" yields A.
                     if (europeanaEntries[j].StartsWith("title\":[\""))
                     {
-                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0];
+                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0].TrimEnd('\"');
                         europeanaItems[europeanaItems.Count - 1].setTitle(europeanaEntries[j]);
                     }
 
@@ -220,6 +221,7 @@ public class Europeana_test_v01 : MonoBehaviour {
         }
 
         string result = europeanaEntireEntityRequest.downloadHandler.text;
+        europeanaEntireEntityRequest.Dispose();
         if (result.Contains("edmIsShownBy"))
         {
             // Takes the first value: ..."edmIsShownBy":"U","x":... gives U.

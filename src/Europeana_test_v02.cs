@@ -83,7 +83,7 @@ public class Europeana_test_v02 : MonoBehaviour {
                 responseStatus = true;
 
                 Dictionary<string ,string> responseHeader = europeanaRequest.GetResponseHeaders();
-                foreach(KeyValuePair<string,string> header in responseHeader)
+                foreach(KeyValuePair<string,string> header in responseHeader ?? new Dictionary<string, string>())
                 {
                     Debug.Log("Key: " + header.Key +", value: "+ header.Value);
                 }
@@ -98,6 +98,7 @@ public class Europeana_test_v02 : MonoBehaviour {
                 {
                     Debug.Log("Server response: " + europeanaRequest.responseCode.ToString());
                 }
+                europeanaRequest.Dispose();
             }
         }
     }
@@ -146,7 +147,7 @@ public class Europeana_test_v02 : MonoBehaviour {
                     // Only the first title is kept: title":["A","B" gives A.
                     if (europeanaEntries[j].StartsWith("title\":[\""))
                     {
-                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0];
+                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0].TrimEnd('\"');
                         europeanaItems[europeanaItems.Count - 1].setTitle(europeanaEntries[j]);
                     }
 
@@ -192,6 +193,7 @@ public class Europeana_test_v02 : MonoBehaviour {
                     { }
 
                     www.LoadImageIntoTexture(texture);
+                    www.Dispose();
 
                     // Reading material gives this renderer its own material copy, so other objects
                     // sharing it are not retextured.
@@ -234,6 +236,7 @@ public class Europeana_test_v02 : MonoBehaviour {
         }
 
         string result = europeanaEntireEntityRequest.downloadHandler.text;
+        europeanaEntireEntityRequest.Dispose();
         if (result.Contains("edmIsShownBy"))
         {
             // First match only: ..."edmIsShownBy":"U","x":... gives U.

@@ -118,7 +118,7 @@ public class Europeana_test_v03 : MonoBehaviour {
             responseStatus = true;
 
             Dictionary<string, string> responseHeader = europeanaRequest.GetResponseHeaders();
-            foreach (KeyValuePair<string, string> header in responseHeader)
+            foreach (KeyValuePair<string, string> header in responseHeader ?? new Dictionary<string, string>())
             {
                 Debug.Log("Key: " + header.Key + ", value: " + header.Value);
             }
@@ -133,6 +133,7 @@ public class Europeana_test_v03 : MonoBehaviour {
             {
                 Debug.Log("Server response: " + europeanaRequest.responseCode.ToString());
             }
+            europeanaRequest.Dispose();
         }
     }
 
@@ -181,7 +182,7 @@ public class Europeana_test_v03 : MonoBehaviour {
                     if (europeanaEntries[j].StartsWith("title\":[\""))
                     {
                         // Only the first title is kept: title":["A","B" gives A.
-                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0];
+                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0].TrimEnd('\"');
                         europeanaItems[europeanaItems.Count - 1].setTitle(europeanaEntries[j]);
                     }
 
@@ -202,7 +203,7 @@ public class Europeana_test_v03 : MonoBehaviour {
         // Images are in place before navigation starts.
         placeItems(europeanaItems);
 
-        UIScript UI = new UIScript();
+        UIScript UI = GameObject.Find("ScriptHolder").GetComponent<UIScript>();
         UI.startNavigation();
 
 
@@ -275,6 +276,7 @@ public class Europeana_test_v03 : MonoBehaviour {
         }
 
         string result = europeanaEntireEntityRequest.downloadHandler.text;
+        europeanaEntireEntityRequest.Dispose();
         if (result.Contains("edmIsShownBy"))
         {
             // First match only: ..."edmIsShownBy":"U","x":... gives U.

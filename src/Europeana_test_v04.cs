@@ -135,6 +135,7 @@ public class Europeana_test_v04 : MonoBehaviour
                 {
                     Debug.Log("Server response: " + europeanaRequest.responseCode.ToString());
                 }
+                europeanaRequest.Dispose();
             }
         }
 
@@ -187,7 +188,7 @@ public class Europeana_test_v04 : MonoBehaviour
                     if (europeanaEntries[j].StartsWith("title\":[\""))
                     {
                         // Only the first title is kept: title":["A","B" gives A.
-                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0];
+                        europeanaEntries[j] = europeanaEntries[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0].TrimEnd('\"');
                         europeanaItems[europeanaItems.Count - 1].setTitle(europeanaEntries[j]);
                     }
 
@@ -231,6 +232,7 @@ public class Europeana_test_v04 : MonoBehaviour
                     { }
 
                     www.LoadImageIntoTexture(texture);
+                    www.Dispose();
 
                     wallOfItems[i].GetComponent<Renderer>().material.mainTexture = texture;
                     // Each tagged object needs an ItemTitle; the title is set only when an image
@@ -279,6 +281,7 @@ public class Europeana_test_v04 : MonoBehaviour
         }
 
         string result = europeanaEntireEntityRequest.downloadHandler.text;
+        europeanaEntireEntityRequest.Dispose();
         if (result.Contains("edmIsShownBy"))
         {
             edmIsShownBy = result.Split(new string[] { "\"edmIsShownBy\":\"" }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new string[] { "\",\"" }, StringSplitOptions.RemoveEmptyEntries)[0];

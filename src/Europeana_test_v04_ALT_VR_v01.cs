@@ -76,7 +76,6 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
                     searchTerm = searchTermsArray[0];
                     break;
             }
-            searchTerm = searchTermsArray[0];
             // Parameter order is term, media, type, reusability, then key. For example:
             // query=paintings&media=true&edmType=image&reusability=open&wskey=...
             europeanaRequest.url = descriptor + searchTerm + mediaFilter + typeFilter + reusabilityFilter + this.apiKeyParameter;
@@ -105,6 +104,7 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
                     europeanaItems = parseResponse();
                 }
                 else { Debug.Log("Server response: " + europeanaRequest.responseCode.ToString()); }
+                europeanaRequest.Dispose();
             }
         }
         placeItems(europeanaItems);
@@ -159,7 +159,7 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
                     }
                     if (europeanaItemMetadata[j].StartsWith("title\":[\""))
                     {
-                        europeanaItemMetadata[j] = europeanaItemMetadata[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
+                        europeanaItemMetadata[j] = europeanaItemMetadata[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0].TrimEnd('\"');
                         europeanaItems[europeanaItems.Count - 1].setTitle(europeanaItemMetadata[j]);
                     }
                     // Each link starts a further blocking request, so a page of N items costs N +
@@ -200,6 +200,7 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
                     WWW www = new WWW(europeanaItems[i].getedmIsShwonBy());
                     while (!www.isDone) ;
                     www.LoadImageIntoTexture(itemTexture);
+                    www.Dispose();
                     europeanaItemsPositions[i].GetComponent<Renderer>().material.mainTexture = itemTexture;
                     // Every tagged object must also carry an ItemTitle component.
                     europeanaItemsPositions[i].GetComponent<ItemTitle>().setTitle(europeanaItems[i].getTitle());
@@ -235,6 +236,7 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
 
 
         string downloadHandlerResult = europeanaItemRequest.downloadHandler.text;
+        europeanaItemRequest.Dispose();
         if (downloadHandlerResult.Contains("edmIsShownBy") == true)
         {
             // The value runs from after "edmIsShownBy":" to the next ",". For example,

@@ -99,6 +99,7 @@ public class Europeana_test_v05 : MonoBehaviour
                     
                 }
                 else { Debug.Log("Server response: " + europeanaRequest.responseCode.ToString()); }
+                europeanaRequest.Dispose();
             }
         }
         // placeItems reads the counter to offset its slots, so the counter must advance only
@@ -145,9 +146,9 @@ public class Europeana_test_v05 : MonoBehaviour
                         europeanaItems[europeanaItems.Count - 1].setID(europeanaItemMetadata[j]);
                     }
                     
-                    // Contains, not StartsWith, so any segment that mentions title is read. The
-                    // title ends at the first quote mark: title":["A","B" gives A.
-                    if (europeanaItemMetadata[j].Contains("title"))
+                    // Contains, not StartsWith, so any segment that holds the title array is read.
+                    // The title ends at the first quote mark: title":["A","B" gives A.
+                    if (europeanaItemMetadata[j].Contains("title\":[\""))
                     {
                         string title = europeanaItemMetadata[j].Split(new string[] { "title\":[\"" }, System.StringSplitOptions.None)[1].Split(new string[] { "\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
                         europeanaItems[europeanaItems.Count - 1].setTitle(title);
@@ -195,6 +196,7 @@ public class Europeana_test_v05 : MonoBehaviour
                         WWW www = new WWW(europeanaItems[i].getedmIsShwonBy());
                         while (!www.isDone) ;
                         www.LoadImageIntoTexture(itemTexture);
+                        www.Dispose();
                         europeanaItemsPositions[itemIndex].GetComponent<Renderer>().material.mainTexture = itemTexture;
                         europeanaItemsPositions[itemIndex].GetComponent<ItemTitle>().setTitle(europeanaItems[i].getTitle());
                     }
@@ -236,6 +238,7 @@ public class Europeana_test_v05 : MonoBehaviour
 
 
         string downloadHandlerResult = europeanaItemRequest.downloadHandler.text;
+        europeanaItemRequest.Dispose();
         if (downloadHandlerResult.Contains("edmIsShownBy") == true)
         {
             result = downloadHandlerResult.Split(new string[] { "\"edmIsShownBy\":\"" }, System.StringSplitOptions.RemoveEmptyEntries)[1].Split(new string[] { "\",\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0];

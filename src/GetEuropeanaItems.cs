@@ -55,6 +55,7 @@ public class GetEuropeanaItems : MonoBehaviour
                     parseResponse();
                 }
                 else { Debug.Log("Server response: " + europeanaRequest.responseCode.ToString()); }
+                europeanaRequest.Dispose();
             }
         }
     }
@@ -106,7 +107,7 @@ public class GetEuropeanaItems : MonoBehaviour
                     }
                     if (europeanaItemMetadata[j].StartsWith("title\":[\""))
                     {
-                        europeanaItemMetadata[j] = europeanaItemMetadata[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
+                        europeanaItemMetadata[j] = europeanaItemMetadata[j].Replace("title\":[\"", "").Split(new string[] { "\",\"" }, System.StringSplitOptions.RemoveEmptyEntries)[0].TrimEnd('\"');
                         this.europeanaItems[europeanaItems.Count - 1].setTitle(europeanaItemMetadata[j]);
                     }
                     if (europeanaItemMetadata[j].Contains("\"link\":\""))
@@ -128,8 +129,8 @@ public class GetEuropeanaItems : MonoBehaviour
 
 
     /// <summary>
-    /// The i-th item goes to the i-th tagged object. No title is set here, and the URL is used
-    /// without an empty check.
+    /// The i-th item goes to the i-th tagged object. No title is set here, and an item without an
+    /// image URL is skipped.
     /// </summary>
     private void placeItems()
     {
@@ -137,7 +138,7 @@ public class GetEuropeanaItems : MonoBehaviour
         
         for(int i = 0; i < this.europeanaItems.Count; i++)
         {
-            if (i < europeanaItemsPositions.Length)
+            if (i < europeanaItemsPositions.Length && this.europeanaItems[i].getedmIsShwonBy() != "")
             {
                 // The 4x4 size is replaced by the loaded image's size. DXT1 asks for the image to
                 // be stored compressed.
@@ -145,6 +146,7 @@ public class GetEuropeanaItems : MonoBehaviour
                 WWW www = new WWW(this.europeanaItems[i].getedmIsShwonBy());
                 while (!www.isDone) ;
                 www.LoadImageIntoTexture(itemTexture);
+                www.Dispose();
                 europeanaItemsPositions[i].GetComponent<Renderer>().material.mainTexture = itemTexture;
             }
         }
@@ -174,6 +176,7 @@ public class GetEuropeanaItems : MonoBehaviour
 
 
         string downloadHandlerResult = europeanaItemRequest.downloadHandler.text;
+        europeanaItemRequest.Dispose();
         if (downloadHandlerResult.Contains("edmIsShownBy") == true)
         {
             // The value runs from after "edmIsShownBy":" to the next ",". For example,

@@ -86,7 +86,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly UnityWebRequest request;
         readonly UnityWebRequestAsyncOperation operation;
@@ -99,6 +99,7 @@ namespace UnityEngine
 
         public bool isDone => operation.isDone;
         public void LoadImageIntoTexture(Texture2D texture) => texture.LoadImage(request.downloadHandler.data ?? new byte[0]);
+        public void Dispose() => request.Dispose();
     }
 }
 
@@ -112,7 +113,7 @@ namespace UnityEngine.Networking
 
         byte[] body;
         string contentType;
-        Dictionary<string, string> headers = new Dictionary<string, string>();
+        Dictionary<string, string> headers;
 
         public string url { get; set; }
         public string method { get; set; } = "GET";
@@ -189,6 +190,7 @@ namespace UnityEngine.Networking
             }
         }
 
+        /// <summary>Null when no response came.</summary>
         public Dictionary<string, string> GetResponseHeaders() => headers;
         /// <summary>Releases the request with its download handler, which can't be read afterwards.</summary>
         public void Dispose() => downloadHandler = null;

@@ -135,7 +135,29 @@ public class EuropeanaTests : WebTest
             Assert.False(this.ui.activeSelf);
         }
         else Assert.Null(title);
-        // Only v03 throws, after placing, from the UIScript that it makes with new.
-        if (version != typeof(Europeana_test_v03)) Assert.DoesNotContain("Exception", Log);
+        if (version == typeof(Europeana_test_v03)) Assert.False(this.ui.activeSelf);
+        Assert.DoesNotContain("Exception", Log);
+    }
+
+    [Fact]
+    public void TheAlternativeVersionSearchesTheSelectedTerm()
+    {
+        BuildGallery(typeof(UIScript_ALT_VR_v01), typeof(Europeana_test_v04_ALT_VR_v01));
+        Engine.Run();
+        Engine.SendEvent(() => scriptHolder.GetComponent<Europeana_test_v04_ALT_VR_v01>().searchItems("ToggleStatues"));
+        Engine.Run();
+        Assert.Contains("search.json?query=statues&", Log);
+    }
+
+    [Fact]
+    public void TheGalleryReadsTheTitlesOfRecordsWhoseProviderMentionsTitles()
+    {
+        BuildGallery(typeof(UIScript), typeof(Europeana_test_v05));
+        Engine.Run();
+        Engine.SendEvent(() => scriptHolder.GetComponent<Europeana_test_v05>().searchItems("ToggleWWI"));
+        Engine.Run();
+        Assert.NotNull(ImageWidth(2));
+        Assert.Equal("Newsreel of the armistice", Get<string>(Slot(2).GetComponent<ItemTitle>(), "title"));
+        Assert.DoesNotContain("Exception", Log);
     }
 }
