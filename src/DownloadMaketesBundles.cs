@@ -30,7 +30,7 @@ public class DownloadMaketesBundles : MonoBehaviour
 
         // maketes[0] is read unconditionally: with no Exhibit children, or with player unset,
         // Start throws here.
-        float previousMinDist = System.Convert.ToSingle(calcDistance(player.transform.position, maketes[0].transform.position));
+        float previousMinDist = calcDistance(player.transform.position, maketes[0].transform.position);
         float maxDist = calcDistance(player.transform.position, maketes[0].transform.position);
         for (int i = 0; i < maketes.Count; i++)
         {

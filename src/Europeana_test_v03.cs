@@ -146,7 +146,7 @@ public class Europeana_test_v03 : MonoBehaviour {
 
 
         Debug.Log("========================");
-        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text.ToString());
+        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text);
 
 
         List<EuropeanaItem> europeanaItems = new List<EuropeanaItem>();

@@ -152,7 +152,7 @@ public class Europeana_test_v04 : MonoBehaviour
 
 
         Debug.Log("========================");
-        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text.ToString());
+        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text);
 
 
         List<EuropeanaItem> europeanaItems = new List<EuropeanaItem>();

@@ -119,7 +119,7 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
         string downloadHandlerResult = europeanaRequest.downloadHandler.text;
 
         Debug.Log("========================");
-        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text.ToString());
+        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text);
 
         // The lookahead keeps the "id": marker at the start of each chunk, which the StartsWith
         // test below relies on. Chunks without an id key are skipped.

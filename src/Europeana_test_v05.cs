@@ -114,7 +114,7 @@ public class Europeana_test_v05 : MonoBehaviour
         string downloadHandlerResult = europeanaRequest.downloadHandler.text;
 
         Debug.Log("========================");
-        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text.ToString());
+        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text);
 
         string[] europeanaItemsMetadata = Regex.Split(downloadHandlerResult, "(?=\\\"id\\\":)");
 

@@ -69,7 +69,7 @@ public class GetEuropeanaItems : MonoBehaviour
         string downloadHandlerResult = europeanaRequest.downloadHandler.text;
 
         Debug.Log("========================");
-        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text.ToString());
+        Debug.Log("Download handler: " + europeanaRequest.downloadHandler.text);
 
         string[] europeanaItemsMetadata = Regex.Split(downloadHandlerResult, "(?=\\\"id\\\":)");
 

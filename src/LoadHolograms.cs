@@ -58,7 +58,7 @@ public class LoadHolograms : MonoBehaviour
             // desiredTransform.
             newObj = bundle.LoadAsset<GameObject>("objects");
 
-            newObj = Instantiate(newObj, desiredTransform) as GameObject;
+            newObj = Instantiate(newObj, desiredTransform);
             loadingMessageToHide.SetActive(false);
             buttonToShow.SetActive(true);
         }

@@ -21,7 +21,7 @@ public class LoadScene0Buildings : MonoBehaviour
         }
         else
         {
-            newObj = Instantiate(newObj, desiredTransform) as GameObject;
+            newObj = Instantiate(newObj, desiredTransform);
         }
     }
 
@@ -41,7 +41,7 @@ public class LoadScene0Buildings : MonoBehaviour
             // Expects a GameObject asset named "objects" in the bundle, placed under
             // desiredTransform.
             newObj = bundle.LoadAsset<GameObject>("objects");
-            newObj = Instantiate(newObj, desiredTransform) as GameObject;
+            newObj = Instantiate(newObj, desiredTransform);
             Debug.Log("Buildings loaded succesfully");
             // Only cleared after success; a failed request is just logged.
             loadOnce = false;

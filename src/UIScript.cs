@@ -19,7 +19,7 @@ public class UIScript : MonoBehaviour
         UICanvas = GameObject.Find("UICanvas");
         button = GameObject.Find("SearchLoadButton");
         toggleGroup = UICanvas.GetComponent<ToggleGroup>();
-        toggles = (Toggle[])UICanvas.GetComponents<Toggle>();
+        toggles = UICanvas.GetComponents<Toggle>();
         toggles = (Toggle[])Object.FindObjectsOfType(typeof(Toggle));
         mainCamera = GameObject.Find("Main Camera");
         fps = GameObject.Find("FPSController");

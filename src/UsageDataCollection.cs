@@ -147,7 +147,7 @@ public class UsageDataCollection : MonoBehaviour
                 case UnityWebRequest.Result.Success:
                     Debug.Log(pages[page] + ":\nReceived: " + webRequest.downloadHandler.text);
                     // Gather UID - express at least 4 numbers: VRxxxx
-                    userID = int.Parse(webRequest.downloadHandler.text.ToString().Substring(4));
+                    userID = int.Parse(webRequest.downloadHandler.text.Substring(4));
                     ActionsLogs.UID = userID;
                     ScenesPersistentData.registeredUser = true;
                     break;
