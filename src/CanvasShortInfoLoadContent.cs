@@ -109,8 +109,7 @@ public class CanvasShortInfoLoadContent : MonoBehaviour
                 }
                 else
                 {
-                    TagsGRDefault temp = GameObject.Find(exhibitName).GetComponent<ContentAssignment>().tags[i];
-                    transform.Find("Lezanta").transform.Find("Tags-placeholder").transform.Find("TagsEN").GetComponent<Text>().text += (TagsΕΝ)temp;
+                    transform.Find("Lezanta").transform.Find("Tags-placeholder").transform.Find("TagsEN").GetComponent<Text>().text += (TagsΕΝ)GameObject.Find(exhibitName).GetComponent<ContentAssignment>().tags[i];
                 }
             }
         }

@@ -136,8 +136,7 @@ public class CanvasUILoadContent : MonoBehaviour
                 }
                 else
                 {
-                    TagsGRDefault temp = GameObject.Find(exhibitName).GetComponent<ContentAssignment>().tags[i];
-                    transform.Find("Lezanta").transform.Find("Tags-placeholder").transform.Find("TagsEN").GetComponent<Text>().text += (TagsΕΝ)temp;
+                    transform.Find("Lezanta").transform.Find("Tags-placeholder").transform.Find("TagsEN").GetComponent<Text>().text += (TagsΕΝ)GameObject.Find(exhibitName).GetComponent<ContentAssignment>().tags[i];
                 }
             }
         }

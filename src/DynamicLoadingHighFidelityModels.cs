@@ -24,9 +24,7 @@ public class DynamicLoadingHighFidelityModels : MonoBehaviour
     {
         String[] tokens = modelPath.Split('/');
         String[] tokensForDot = tokens[tokens.Length - 1].Split('.');
-        String correctToken = tokensForDot[0];
-
-        prefab = bundle.LoadAsset<GameObject>(correctToken);
+        prefab = bundle.LoadAsset<GameObject>(tokensForDot[0]);
 
     }
 

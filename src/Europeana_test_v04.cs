@@ -111,8 +111,7 @@ public class Europeana_test_v04 : MonoBehaviour
             europeanaRequest.timeout = 60;
 
             // Receive HTTP Response from Server
-            DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-            europeanaRequest.downloadHandler = dH;
+            europeanaRequest.downloadHandler = new DownloadHandlerBuffer();
 
             // Send HTTP Request
             europeanaResponse = europeanaRequest.SendWebRequest();
@@ -267,8 +266,7 @@ public class Europeana_test_v04 : MonoBehaviour
         europeanaEntireEntityRequest.timeout = 60;
 
         // Receive HTTP Response from Server
-        DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-        europeanaEntireEntityRequest.downloadHandler = dH;
+        europeanaEntireEntityRequest.downloadHandler = new DownloadHandlerBuffer();
 
         // Send HTTP Request
         UnityWebRequestAsyncOperation europeanaEntireEntityResponse;

@@ -88,8 +88,7 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
             europeanaRequest.redirectLimit = 0;
             // Timeout is in seconds.
             europeanaRequest.timeout = 60;
-            DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-            europeanaRequest.downloadHandler = dH;
+            europeanaRequest.downloadHandler = new DownloadHandlerBuffer();
             europeanaResponse = europeanaRequest.SendWebRequest();
         
             while (!europeanaResponse.isDone);
@@ -228,8 +227,7 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
         europeanaItemRequest.redirectLimit = 0;
         europeanaItemRequest.timeout = 60;
         UnityWebRequestAsyncOperation europeanaItemResponse;
-        DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-        europeanaItemRequest.downloadHandler = dH;
+        europeanaItemRequest.downloadHandler = new DownloadHandlerBuffer();
         europeanaItemResponse = europeanaItemRequest.SendWebRequest();
 
         while (!europeanaItemResponse.isDone) ;

@@ -84,8 +84,7 @@ public class Europeana_test_v05 : MonoBehaviour
             europeanaRequest.chunkedTransfer = false;
             europeanaRequest.redirectLimit = 0;
             europeanaRequest.timeout = 60;
-            DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-            europeanaRequest.downloadHandler = dH;
+            europeanaRequest.downloadHandler = new DownloadHandlerBuffer();
             europeanaResponse = europeanaRequest.SendWebRequest();
         
             while (!europeanaResponse.isDone);
@@ -230,8 +229,7 @@ public class Europeana_test_v05 : MonoBehaviour
         europeanaItemRequest.redirectLimit = 0;
         europeanaItemRequest.timeout = 60;
         UnityWebRequestAsyncOperation europeanaItemResponse;
-        DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-        europeanaItemRequest.downloadHandler = dH;
+        europeanaItemRequest.downloadHandler = new DownloadHandlerBuffer();
         europeanaItemResponse = europeanaItemRequest.SendWebRequest();
 
         while (!europeanaItemResponse.isDone) ;

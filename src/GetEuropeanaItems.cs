@@ -33,8 +33,7 @@ public class GetEuropeanaItems : MonoBehaviour
         europeanaRequest.chunkedTransfer = false;
         europeanaRequest.redirectLimit = 0;
         europeanaRequest.timeout = 60;
-        DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-        europeanaRequest.downloadHandler = dH;
+        europeanaRequest.downloadHandler = new DownloadHandlerBuffer();
         europeanaResponse = europeanaRequest.SendWebRequest();
     }
 
@@ -168,8 +167,7 @@ public class GetEuropeanaItems : MonoBehaviour
         europeanaItemRequest.redirectLimit = 0;
         europeanaItemRequest.timeout = 60;
         UnityWebRequestAsyncOperation europeanaItemResponse;
-        DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
-        europeanaItemRequest.downloadHandler = dH;
+        europeanaItemRequest.downloadHandler = new DownloadHandlerBuffer();
         europeanaItemResponse = europeanaItemRequest.SendWebRequest();
 
         while (!europeanaItemResponse.isDone) ;

@@ -35,7 +35,7 @@ public class MakeNewCanvases : MonoBehaviour
 
         position.z = position.z + 30f;
 
-        GameObject canvas = Instantiate(canvasesPrefab, position, canvasesSpawn.rotation);
+        Instantiate(canvasesPrefab, position, canvasesSpawn.rotation);
 
         // The new walls are created before the search, so the display slots looked up by tag
         // include them.

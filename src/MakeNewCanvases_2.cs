@@ -37,7 +37,7 @@ public class MakeNewCanvases_2 : MonoBehaviour
         position.x = 0f;
         position.y = 0f;
         position.z = position.z + 30f;
-        GameObject canvas = Instantiate(canvasesPrefab, position, canvasesSpawn.rotation);
+        Instantiate(canvasesPrefab, position, canvasesSpawn.rotation);
         GameObject trigger = Instantiate(triggerObject, position, canvasesSpawn.rotation);
         trigger.SetActive(true);
 

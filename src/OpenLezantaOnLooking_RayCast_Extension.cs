@@ -84,8 +84,7 @@ public class OpenLezantaOnLooking_RayCast_Extension : MonoBehaviour
                         }
                         else
                         {
-                            GameObject UIContainer = GameObject.Find("CanvasUI").transform.Find("CanvasUI-Template").gameObject;
-                            UI = UIContainer;
+                            UI = GameObject.Find("CanvasUI").transform.Find("CanvasUI-Template").gameObject;
                         }
 
                        // stampName is the stamp's parent's name. It is assigned before SetActive

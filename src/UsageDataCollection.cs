@@ -125,8 +125,7 @@ public class UsageDataCollection : MonoBehaviour
         form.Add("IP", ip);
         form.Add("AGENT", userAgent);
         form.Add("LANGUAGE", (ScenesPersistentData.languageEN) ? "EN" : "GR");
-        string url = "Standalone VR Application";
-        form.Add("URL", url);
+        form.Add("URL", "Standalone VR Application");
         using (UnityWebRequest webRequest = UnityWebRequest.Post(uri, form))
         {
             // Wait for finish

@@ -20,9 +20,7 @@ public class ZoomInOutModel : MonoBehaviour
     {
         if (!this.gameObject.GetComponent<DynamicLoadingHighFidelityModels>().getXLPStatus())
         {
-            string log = "Zoom / unzoom : ";
-            log += Input.mouseScrollDelta.y.ToString();
-            Debug.Log(log);
+            Debug.Log("Zoom / unzoom : " + Input.mouseScrollDelta.y.ToString());
 
 
             if (Input.mouseScrollDelta.y > 0)
