@@ -41,7 +41,7 @@ public class FootstepsNavigation : MonoBehaviour
             }
             else
             {
-                timeLeft = 2;
+                timeLeft = timeLimit;
             }
         }
         if (gameObject.GetComponent<NavMeshAgent>().enabled == true && !gameObject.GetComponent<NavMeshAgent>().pathPending && gameObject.GetComponent<NavMeshAgent>().remainingDistance < 0.1)

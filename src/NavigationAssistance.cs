@@ -15,7 +15,7 @@ public class NavigationAssistance : MonoBehaviour
     float timeLeft = 2f;
     const float timeLimit = 2f;
 
-    private float gotStuckTimer = 1f;
+    private float gotStuckTimer = gotStuckTimeLimit;
     const float gotStuckTimeLimit = 1f;
     private Vector3 gotStuckPosition;
 
@@ -63,13 +63,13 @@ public class NavigationAssistance : MonoBehaviour
 
                     gameObject.GetComponent<NavMeshAgent>().destination = hit.transform.position;
                     gameObject.GetComponent<NavMeshAgent>().SetDestination(hit.transform.position);
-                    // A value of exactly 1 means no start position has been sampled yet for the
-                    // stuck check below.
-                    this.gotStuckTimer = 1;
+                    // A value of exactly gotStuckTimeLimit means no start position has been sampled yet
+                    // for the stuck check below.
+                    this.gotStuckTimer = gotStuckTimeLimit;
                 }
             }
             else
-                this.timeLeft = 2f;
+                this.timeLeft = timeLimit;
         }
 
         // Enable character controller once a path is ready
@@ -113,8 +113,8 @@ public class NavigationAssistance : MonoBehaviour
         { }
         else if (gameObject.GetComponent<NavMeshAgent>().remainingDistance > 0.1)
         {
-            // The exact comparison holds because the timer is only ever reset to the literal 1.
-            if (gotStuckTimer == 1)
+            // The exact comparison holds because the timer is only ever reset to gotStuckTimeLimit.
+            if (gotStuckTimer == gotStuckTimeLimit)
             {
                 gotStuckPosition = gameObject.transform.position;
                 gotStuckTimer -= Time.deltaTime;
@@ -142,10 +142,10 @@ public class NavigationAssistance : MonoBehaviour
                 for (int i = 0; i < GameObject.FindGameObjectsWithTag("WalkableAreaForNavMesh").Length; i++)
                     GameObject.FindGameObjectsWithTag("WalkableAreaForNavMesh")[i].GetComponent<MeshCollider>().enabled = true;
 
-                gotStuckTimer = 1f;
+                gotStuckTimer = gotStuckTimeLimit;
             }
             else if (gotStuckTimer <= 0)
-                gotStuckTimer = 1f;
+                gotStuckTimer = gotStuckTimeLimit;
 
         }
 

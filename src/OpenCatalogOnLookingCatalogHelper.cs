@@ -83,7 +83,7 @@ public class OpenCatalogOnLookingCatalogHelper : MonoBehaviour
                     // catalogIsOpen blocks reopening until the gaze moves to a collider with
                     // another tag.
                     catalogIsOpen = true;
-                    this.timeLeft = 2f;
+                    this.timeLeft = timeLimit;
 
                     this.catalogHelper.GetComponent<AssignCatalogToCatalogHelpers>().openCatalog();
                 }
@@ -91,7 +91,7 @@ public class OpenCatalogOnLookingCatalogHelper : MonoBehaviour
             else
             {
                 this.CrosshairCatalog.transform.GetChild(0).gameObject.SetActive(false);
-                this.timeLeft = 2f;
+                this.timeLeft = timeLimit;
             }
 
 
@@ -103,7 +103,7 @@ public class OpenCatalogOnLookingCatalogHelper : MonoBehaviour
                 catalogIsOpen = false;
 
                 this.CrosshairCatalog.transform.GetChild(0).gameObject.SetActive(false);
-                this.timeLeft = 2f;
+                this.timeLeft = timeLimit;
             }
 
         }

@@ -106,7 +106,7 @@ public class OpenLezantaOnLooking_RayCast_Extension : MonoBehaviour
             }
             else if (hit.collider.gameObject.tag != "Stamp")
             {
-                this.timeLeft = 2f;
+                this.timeLeft = timeLimit;
                 CrosshairZoom.transform.GetChild(0).gameObject.SetActive(false);
 
                 if (isOpen)

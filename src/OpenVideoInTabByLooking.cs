@@ -73,7 +73,7 @@ public class OpenVideoInTabByLooking : MonoBehaviour
                 videoIsOpen = false;
 
                 this.CrosshairVideo.transform.GetChild(0).gameObject.SetActive(false);
-                this.timeLeft = 2f;
+                this.timeLeft = timeLimit;
             }
         }
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class StampClick : MonoBehaviour
 
 {
-    private float timeLeft = 3.1415927f;
+    private float timeLeft = Mathf.PI;
     float isOpen;
     bool openTab;
     // A click is handled once, however many colliders stay in the trigger in its frame.
