@@ -184,9 +184,9 @@ public class Europeana_test_v02 : MonoBehaviour {
                 Texture2D texture = new Texture2D(4,4,TextureFormat.DXT1, false);
 
                 // Records with no edmIsShownBy value leave their object's texture as it was.
-                if (europeanaItems[i].getedmIsShwonBy() != "")
+                if (europeanaItems[i].getEdmIsShownBy() != "")
                 {
-                    WWW www = new WWW(europeanaItems[i].getedmIsShwonBy());
+                    WWW www = new WWW(europeanaItems[i].getEdmIsShownBy());
                     // Blocks the frame until the image download ends.
                     while (!www.isDone)
                     { }

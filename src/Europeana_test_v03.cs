@@ -225,9 +225,9 @@ public class Europeana_test_v03 : MonoBehaviour {
                 Texture2D texture = new Texture2D(4, 4, TextureFormat.DXT1, false);
 
                 // Records with no edmIsShownBy value leave their object's texture unchanged.
-                if (europeanaItems[i].getedmIsShwonBy() != "")
+                if (europeanaItems[i].getEdmIsShownBy() != "")
                 {
-                    WWW www = new WWW(europeanaItems[i].getedmIsShwonBy());
+                    WWW www = new WWW(europeanaItems[i].getEdmIsShownBy());
                     while (!www.isDone)
                     { }
 

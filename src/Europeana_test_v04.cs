@@ -224,9 +224,9 @@ public class Europeana_test_v04 : MonoBehaviour
 
                 // Records with no edmIsShownBy value keep their object's texture and title
                 // unchanged.
-                if (europeanaItems[i].getedmIsShwonBy() != "")
+                if (europeanaItems[i].getEdmIsShownBy() != "")
                 {
-                    WWW www = new WWW(europeanaItems[i].getedmIsShwonBy());
+                    WWW www = new WWW(europeanaItems[i].getEdmIsShownBy());
                     while (!www.isDone)
                     { }
 

@@ -194,9 +194,9 @@ public class Europeana_test_v04_ALT_VR_v01 : MonoBehaviour
                 Texture2D itemTexture = new Texture2D(4, 4, TextureFormat.DXT1, false); // TextureFormat.DXT1 or DXT5
                 // An item whose page had no edmIsShownBy holds an empty string and is skipped,
                 // leaving its slot unchanged.
-                if (europeanaItems[i].getedmIsShwonBy() != "")
+                if (europeanaItems[i].getEdmIsShownBy() != "")
                 {
-                    WWW www = new WWW(europeanaItems[i].getedmIsShwonBy());
+                    WWW www = new WWW(europeanaItems[i].getEdmIsShownBy());
                     while (!www.isDone) ;
                     www.LoadImageIntoTexture(itemTexture);
                     www.Dispose();

@@ -188,11 +188,11 @@ public class Europeana_test_v05 : MonoBehaviour
             {
                 Texture2D itemTexture = new Texture2D(4, 4, TextureFormat.DXT1, false); // TextureFormat.DXT1 or DXT5
                 // Both null and empty URLs are skipped.
-                if (europeanaItems[i].getedmIsShwonBy() != "" && europeanaItems[i].getedmIsShwonBy() != null)
+                if (europeanaItems[i].getEdmIsShownBy() != "" && europeanaItems[i].getEdmIsShownBy() != null)
                 {
                     try
                     {
-                        WWW www = new WWW(europeanaItems[i].getedmIsShwonBy());
+                        WWW www = new WWW(europeanaItems[i].getEdmIsShownBy());
                         while (!www.isDone) ;
                         www.LoadImageIntoTexture(itemTexture);
                         www.Dispose();

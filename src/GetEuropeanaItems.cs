@@ -137,12 +137,12 @@ public class GetEuropeanaItems : MonoBehaviour
         
         for(int i = 0; i < this.europeanaItems.Count; i++)
         {
-            if (i < europeanaItemsPositions.Length && this.europeanaItems[i].getedmIsShwonBy() != "")
+            if (i < europeanaItemsPositions.Length && this.europeanaItems[i].getEdmIsShownBy() != "")
             {
                 // The 4x4 size is replaced by the loaded image's size. DXT1 asks for the image to
                 // be stored compressed.
                 Texture2D itemTexture = new Texture2D(4, 4, TextureFormat.DXT1, false); // TextureFormat.DXT1 or DXT5
-                WWW www = new WWW(this.europeanaItems[i].getedmIsShwonBy());
+                WWW www = new WWW(this.europeanaItems[i].getEdmIsShownBy());
                 while (!www.isDone) ;
                 www.LoadImageIntoTexture(itemTexture);
                 www.Dispose();

@@ -53,11 +53,11 @@ public class LoadBundledStamps : MonoBehaviour
             }
             // The asset name is stampName plus "-HR", so "s1" loads "s1-HR". A missing asset gives
             // null, and the log line then throws.
-            Texture2D test = localAssetBundle.LoadAsset<Texture2D>(stampName + "-HR");
-            Debug.Log("Test bundle " + test + " " + test.width + " x " + test.height);
+            Texture2D stampTexture = localAssetBundle.LoadAsset<Texture2D>(stampName + "-HR");
+            Debug.Log("Test bundle " + stampTexture + " " + stampTexture.width + " x " + stampTexture.height);
 
             // Renderer.material gives this renderer its own material instance.
-            stampCanvas.GetComponent<Renderer>().material.mainTexture = test;
+            stampCanvas.GetComponent<Renderer>().material.mainTexture = stampTexture;
         }
     }
 }

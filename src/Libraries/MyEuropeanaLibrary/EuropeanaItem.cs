@@ -41,7 +41,7 @@ namespace Assets.Scripts.Libraries.MyEuropeanaLibrary
             return link;
         }
 
-        public string getedmIsShwonBy()
+        public string getEdmIsShownBy()
         {
             return edmIsShownBy;
         }
