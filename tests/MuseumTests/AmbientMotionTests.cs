@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 23: exhibits and the sun turning, objects floating up and down.</summary>
+/// <summary>Exhibits and the sun turning, objects floating up and down.</summary>
 public class AmbientMotionTests : SceneTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6, 7 and 10: the audio of stamps, audio helpers and section panels, from the web.</summary>
+/// <summary>The audio of stamps, audio helpers and section panels, from the web.</summary>
 public class AudioTests : WebTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Video;
 using Xunit;
 
-/// <summary>Jobs 8, 9, 14 and 21: what opens in a new browser tab, through the browser's stand-in.</summary>
+/// <summary>What opens in a new browser tab, through the browser's stand-in.</summary>
 public class BrowserTests : SceneTest
 {
     Camera camera;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 16 and 17: asset bundles from the exhibition's asset host and from StreamingAssets.</summary>
+/// <summary>Asset bundles from the exhibition's asset host and from StreamingAssets.</summary>
 public class BundleTests : WebTest
 {
     const string Assets = "https://exhibition-assets.example/apps/virtual-exhibition/bundled-assets/";

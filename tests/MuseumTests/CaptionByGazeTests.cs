@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5: the caption opens after 2 s of gaze on a stamp.</summary>
+/// <summary>The caption opens after 2 s of gaze on a stamp.</summary>
 public class CaptionByGazeTests : SceneTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: the caption templates of each stamp.</summary>
+/// <summary>The caption templates of each stamp.</summary>
 public class CaptionTemplateTests : SceneTest
 {
     GameObject configuration, templates, canvasUI, stamps;

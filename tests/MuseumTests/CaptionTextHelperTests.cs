@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 24: the scroll bar correction and the scrolling text of the caption.</summary>
+/// <summary>The scroll bar correction and the scrolling text of the caption.</summary>
 public class CaptionTextHelperTests : SceneTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 18 and 19: the Europeana wall gallery, and its earlier versions.</summary>
+/// <summary>The Europeana wall gallery, and its earlier versions.</summary>
 public class EuropeanaTests : WebTest
 {
     GameObject scriptHolder, ui, titles, visitor;

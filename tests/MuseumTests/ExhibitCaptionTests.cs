@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 3: the caption of an exhibit opened by a click, its Info tab, and closing it.</summary>
+/// <summary>The caption of an exhibit opened by a click, its Info tab, and closing it.</summary>
 public class ExhibitCaptionTests : SceneTest
 {
     GameObject player, template, shortInfo, fadeIn;

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-/// <summary>Job 15: rotating, zooming and shading an exhibit, and zooming a UI image.</summary>
+/// <summary>Rotating, zooming and shading an exhibit, and zooming a UI image.</summary>
 public class ExhibitHandlingTests : SceneTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 13: first-person control by keyboard, mouse and the mobile controls, and the camera switches.</summary>
+/// <summary>First-person control by keyboard, mouse and the mobile controls, and the camera switches.</summary>
 public class FirstPersonTests : SceneTest
 {
     SC_FPSController controller;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: the desktop language menu.</summary>
+/// <summary>The desktop language menu.</summary>
 public class LanguageMenuTests : SceneTest
 {
     ConfigurationAndParameters config;

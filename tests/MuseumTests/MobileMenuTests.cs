@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 2: the mobile menu.</summary>
+/// <summary>The mobile menu.</summary>
 public class MobileMenuTests : WebTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-/// <summary>Job 12: walking the visitor to a point with the NavMesh agent.</summary>
+/// <summary>Walking the visitor to a point with the NavMesh agent.</summary>
 public class NavigationTests : SceneTest
 {
     GameObject player, walkable, point;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 14: gateways and loaders between the museum's scenes.</summary>
+/// <summary>Gateways and loaders between the museum's scenes.</summary>
 public class SceneChangeTests : SceneTest
 {
     GameObject visitor, message, pauseMenu;

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 25: a screenshot each frame at the capture frame rate.</summary>
+/// <summary>A screenshot each frame at the capture frame rate.</summary>
 public class ScreenCaptureTests : SceneTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 22: the first versions of the stamp interactions.</summary>
+/// <summary>The first versions of the stamp interactions.</summary>
 public class StampInteractionTests : SceneTest
 {
     static GameObject MakeStamp(string name, Vector3 position, bool trigger)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 11: audio that plays while the visitor stands in a trigger.</summary>
+/// <summary>Audio that plays while the visitor stands in a trigger.</summary>
 public class TriggerAudioTests : SceneTest
 {
     [Fact]

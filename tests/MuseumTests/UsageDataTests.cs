@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 20: the usage data sent to the usage-data service.</summary>
+/// <summary>The usage data sent to the usage-data service.</summary>
 public class UsageDataTests : WebTest
 {
     static string[] StoredLogs(int id) => File.Exists(Path.Combine(DataFolder, "logs.jsonl"))

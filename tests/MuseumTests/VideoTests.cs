@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-/// <summary>Job 9: videos and photo titles under the visitor's gaze.</summary>
+/// <summary>Videos and photo titles under the visitor's gaze.</summary>
 public class VideoTests : SceneTest
 {
     Camera camera;
