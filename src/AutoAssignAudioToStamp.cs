@@ -42,6 +42,7 @@ public class AutoAssignAudioToStamp : MonoBehaviour
             if (www.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log(www.error);
+                audio = null;
             }
             else
             {

@@ -11,7 +11,8 @@ public class AudioTests : WebTest
         Load(() =>
         {
             var config = MakeConfiguration(Make("FPSController"), english: true);
-            Make("StampContent", Make("EnotitaA-Stamp001")).AddComponent<ContentAssignment>().ConfigurationAndParameters = config.gameObject;
+            foreach (string stamp in new[] { "EnotitaA-Stamp001", "EnotitaA-Stamp999" })
+                Make("StampContent", Make(stamp)).AddComponent<ContentAssignment>().ConfigurationAndParameters = config.gameObject;
             caption = Make("CanvasUI-Template", active: false);
             caption.AddComponent<AudioSource>();
             caption.AddComponent<CanvasUILoadContent>().stampName = "EnotitaA-Stamp001";
@@ -43,6 +44,17 @@ public class AudioTests : WebTest
         Assert.False(source.isPlaying);
         audio.playPausePressed();
         Assert.True(source.isPlaying);
+
+        // A stamp whose audio is missing holds no clip, not the one before it, and the press plays nothing.
+        audio.stopAudioDescription();
+        caption.SetActive(false);
+        caption.GetComponent<CanvasUILoadContent>().stampName = "EnotitaA-Stamp999";
+        caption.SetActive(true);
+        RunUntil(() => Log.Contains("404 Not Found"));
+        Engine.Run();
+        Assert.Null(source.clip);
+        audio.playPausePressed();
+        Assert.False(source.isPlaying);
     }
 
     [Fact]
